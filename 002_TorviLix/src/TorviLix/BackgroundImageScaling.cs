@@ -1,0 +1,9 @@
+namespace ValsaTia.Windows.Forms
+{
+    public enum BackgroundImageScaling
+    {
+        FitScaling,
+        StretchToFillScaling,
+        SetMagnificationScaling
+    }
+}

@@ -1,0 +1,10 @@
+namespace ValsaTia.Windows.Forms
+{
+    public enum IconCleaningUpGridSize
+    {
+        IconGridSize,
+        SmallGridSize,
+        MediumGridSize,
+        LargeGridSize
+    }
+}

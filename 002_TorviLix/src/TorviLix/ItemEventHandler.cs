@@ -1,0 +1,4 @@
+namespace ValsaTia.Windows.Forms
+{
+    public delegate void ItemEventHandler(object sender, ItemEventArgs e);
+}

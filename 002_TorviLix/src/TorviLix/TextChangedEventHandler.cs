@@ -1,0 +1,4 @@
+namespace ValsaTia.Windows.Forms
+{
+    public delegate void TextChangedEventHandler(object sender, TextChangedEventArgs e);
+}
