@@ -732,7 +732,7 @@ namespace ValsaTia.Windows.Forms
 				break;
 			}
 			}
-			bool autoGrid = IconCleaningUpGridSize == IconCleaningUpGridSize.None;
+			bool autoGrid = IconCleaningUpGridSize == IconCleaningUpGridSize.IconGridSize;
 			Rectangle clientRectangle = ClientRectangle;
 			int rows = clientRectangle.Size.Height / size.Height;
 			int columns = clientRectangle.Size.Width / size.Width;

@@ -582,6 +582,12 @@ namespace ValsaTia.Windows.Forms
 			GC.Collect();
 		}
 
+		public void SetDefaultBackgroundImage()
+		{
+			PlainBackgroundImage = null;
+			SizeBackgroundToFit();
+		}
+
 		protected void ResetTileSize()
 		{
 			Size tileSize = TileSize;
@@ -1011,6 +1017,10 @@ namespace ValsaTia.Windows.Forms
 
 		public new System.Windows.Forms.View View
 		{
+			get
+			{
+				return base.View;
+			}
 			set
 			{
 				if (base.View == value)
@@ -1286,6 +1296,42 @@ namespace ValsaTia.Windows.Forms
 			base.OnDragEnter(drgevent);
 		}
 
+		protected override void OnDragDrop(DragEventArgs drgevent)
+		{
+			if (IsDragging)
+			{
+				Point draggedPosition = (Point)drgevent.Data.GetData(FileBoardListViewDraggedPosition);
+				Point dropPosition = PointToClient(new Point(drgevent.X, drgevent.Y));
+				Point vector = new Point(dropPosition.X - draggedPosition.X, dropPosition.Y - draggedPosition.Y);
+				FileBoardListViewItem[] array = new FileBoardListViewItem[SelectedItems.Count];
+				SelectedItems.CopyTo(array, 0);
+				MoveItems(array, vector);
+			}
+			else
+			{
+				StringCollection stringCollection = ((DataObject)drgevent.Data).GetFileDropList();
+				if (stringCollection != null && stringCollection.Count != 0)
+				{
+					string[] array2 = new string[stringCollection.Count];
+					stringCollection.CopyTo(array2, 0);
+					Point[] array3 = null;
+					if (base.View == System.Windows.Forms.View.LargeIcon)
+					{
+						array3 = (Point[])drgevent.Data.GetData(FileBoardListViewDraggedItemPositions);
+					}
+					if (array3 == null)
+					{
+						AddFiles(array2, false);
+					}
+					else
+					{
+						AddFiles(array2, array3, false);
+					}
+				}
+			}
+			base.OnDragDrop(drgevent);
+		}
+
 		protected override void OnBeforeLabelEdit(LabelEditEventArgs e)
 		{
 			FileBoardListViewItem fileBoardListViewItem = (FileBoardListViewItem)Items[e.Item];
@@ -1457,6 +1503,12 @@ namespace ValsaTia.Windows.Forms
 			}
 			m_lpFileContextMenu = fileBoardListViewItem.ContextMenu();
 			ContextMenuHandle = ContextMenuHandleFromFileContextMenu();
+		}
+
+		protected IntPtr ContextMenuHandleFromFileContextMenu()
+		{
+			// ネイティブのメニュー ハンドルは使わない (user32 の DestroyMenu に渡さないため)
+			return IntPtr.Zero;
 		}
 
 		protected void OnRenameMenuItemClicked(object sender, EventArgs e)

@@ -98,6 +98,12 @@ internal class Module1
 	[MethodImpl(MethodImplOptions.Unmanaged)]
 	public unsafe static extern uint SHGetFileInfoW(char* path, uint fileAttributes, _SHFILEINFOW* fileInfo, uint fileInfoSize, uint flags);
 
+	// ライセンスキーの照合。キーの算法はこのソースに含まれていないため、どの組も拒否する。
+	internal static bool eo(string userName, string licenseKey)
+	{
+		return false;
+	}
+
 	internal static int RoundUp(float value)
 	{
 		int num = (int)(double)value;

@@ -14,6 +14,17 @@ namespace FileBoard
         private bool m_open;
         private Color m_backColor;
 
+        public BoardInfo(uint id, string name, ValueType lastAccessed, int numFolders, int numFiles, Color backColor, bool open)
+        {
+            this.m_ID = id;
+            this.m_name = name;
+            this.LastAccessed = (DateTime) lastAccessed;
+            this.m_numFolders = numFolders;
+            this.m_numFiles = numFiles;
+            this.m_backColor = backColor;
+            this.m_open = open;
+        }
+
         public uint id
         {
             get

@@ -3,8 +3,10 @@ using Microsoft.Win32;
 using System;
 using System.Data;
 using System.Drawing;
+using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Runtime.Serialization.Formatters.Soap;
 using System.Windows.Forms;
 
 namespace FileBoard
@@ -117,6 +119,69 @@ namespace FileBoard
             info.AddValue("LibView", this.m_libView);
             info.AddValue("LibWindowState", this.m_libWindowState);
             info.AddValue("LibShowSplashWindow", this.m_libShowSplashWindow);
+        }
+
+        private static string SettingPath
+        {
+            get
+            {
+                return Path.Combine(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"BRIRITO Factory\FileBoard\DB1.0"), "setting.xml");
+            }
+        }
+
+        public static FileBoardSetting LoadSetting()
+        {
+            FileBoardSetting setting;
+            FileStream serializationStream = null;
+            try
+            {
+                serializationStream = new FileStream(SettingPath, FileMode.Open);
+            }
+            catch (Exception)
+            {
+                return new FileBoardSetting();
+            }
+            IFormatter formatter = new BinaryFormatter();
+            try
+            {
+                setting = (FileBoardSetting) formatter.Deserialize(serializationStream);
+            }
+            catch (Exception)
+            {
+                formatter = new SoapFormatter();
+                serializationStream.Seek(0L, SeekOrigin.Begin);
+                try
+                {
+                    setting = (FileBoardSetting) formatter.Deserialize(serializationStream);
+                }
+                catch (Exception)
+                {
+                    setting = null;
+                }
+            }
+            serializationStream.Close();
+            if (setting == null)
+            {
+                setting = new FileBoardSetting();
+            }
+            return setting;
+        }
+
+        public void SaveSetting()
+        {
+            FileStream serializationStream = null;
+            try
+            {
+                serializationStream = new FileStream(SettingPath, FileMode.OpenOrCreate);
+            }
+            catch (Exception)
+            {
+                return;
+            }
+            BinaryFormatter formatter = new BinaryFormatter();
+            serializationStream.SetLength(0L);
+            formatter.Serialize(serializationStream, this);
+            serializationStream.Close();
         }
 
         // Properties

@@ -568,7 +568,7 @@ namespace FileBoard
 					break;
 				}
 			}
-			((Library.BoardData)this.m_boardList.Items[i].Tag).boardInfo.BackColor = e.ListViewBackColor;
+			((Library.BoardData)this.m_boardList.Items[i].Tag).boardInfo.BackColor = (Color)e.ListViewBackColor;
 			this.m_boardInfoCollection.Save();
 			
 			this.OnBoardBackImageChanged(sender, null);
@@ -920,6 +920,11 @@ namespace FileBoard
 			retString = "ﾌｫﾙﾀﾞ:" + s + numFolders + "  " + "ﾌｧｲﾙ:" + s + numFiles;
 			
 			return retString;
+		}
+		
+		private string CreateLastAccessedTimeString(ValueType lastAccessed)
+		{
+			return ((DateTime)lastAccessed).ToString("yyyy/MM/dd H:mm");
 		}
 		
 		private void DeleteExpiredBoard([MarshalAs(UnmanagedType.U1)] bool onlyBoardInfo)

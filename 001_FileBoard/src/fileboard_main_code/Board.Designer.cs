@@ -144,14 +144,14 @@ namespace FileBoard
 			this.m_fileBoardListView.AutoArrange = false;
 			this.m_fileBoardListView.BackgroundImageMagnification = ((uint)(100u));
 			this.m_fileBoardListView.BackgroundImageOpacity = ((uint)(100u));
-			this.m_fileBoardListView.BackgroundImageScaling = ( BackgroundImageScaling.Fit);
+			this.m_fileBoardListView.BackgroundImageScaling = ( BackgroundImageScaling.FitScaling);
 			this.m_fileBoardListView.CurrentSortingColumn = 0;
 			this.m_fileBoardListView.CurrentSortOrder = System.Windows.Forms.SortOrder.Ascending;
 			this.m_fileBoardListView.DefaultAdditionalContextMenu = null;
 			this.m_fileBoardListView.Font = System.Drawing.SystemFonts.IconTitleFont;
 			this.m_fileBoardListView.HideBlankSpace = true;
 			this.m_fileBoardListView.HideSelection = false;
-			this.m_fileBoardListView.IconCleaningUpGridSize = ( IconCleaningUpGridSize.Large);
+			this.m_fileBoardListView.IconCleaningUpGridSize = ( IconCleaningUpGridSize.LargeGridSize);
 			this.m_fileBoardListView.IconSize = 48;
 			this.m_fileBoardListView.IsParentInitializing = true;
 			this.m_fileBoardListView.ItemForeColor = System.Drawing.SystemColors.ControlText;
@@ -633,13 +633,13 @@ namespace FileBoard
 
 		private void viewToolStripMenuItem_DropDownOpened(object sender, System.EventArgs e)
 		{
-			if (ListViewBackgroundImageScaling == BackgroundImageScaling.Fit)
+			if (ListViewBackgroundImageScaling == BackgroundImageScaling.FitScaling)
 			{
 				this.fitToolStripMenuItem.Checked = true;
 				this.stretchToFillToolStripMenuItem.Checked = false;
 				this.setMagnificationToolStripMenuItem.Checked = false;
 			}
-			else if (ListViewBackgroundImageScaling == BackgroundImageScaling.FillTheWindow)
+			else if (ListViewBackgroundImageScaling == BackgroundImageScaling.StretchToFillScaling)
 			{
 				this.fitToolStripMenuItem.Checked = false;
 				this.stretchToFillToolStripMenuItem.Checked = true;
@@ -653,9 +653,9 @@ namespace FileBoard
 
 			}
 			this.hideBlankSpaceToolStripMenuItem.Checked = ListViewHideBlankSpace;
-			var flag = ListViewBackgroundImageScaling != BackgroundImageScaling.FillTheWindow ? (byte) 1 : (byte) 0;
+			var flag = ListViewBackgroundImageScaling != BackgroundImageScaling.StretchToFillScaling ? (byte) 1 : (byte) 0;
 			this.hideBlankSpaceToolStripMenuItem.Enabled = flag != 0;
-			if (ListViewBackgroundImageScaling == BackgroundImageScaling.SetMagnification &&
+			if (ListViewBackgroundImageScaling == BackgroundImageScaling.SetMagnificationScaling &&
 			    ListViewView == View.LargeIcon && ListViewBackgroundImage == null)
 			{
 				this.hideBlankSpaceToolStripMenuItem.Enabled = false;
@@ -694,21 +694,21 @@ namespace FileBoard
 				this.cleanUpToolStripMenuItem.Enabled = false;
 			}
 
-			if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.IconSizeLinked)
+			if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.IconGridSize)
 			{
 				this.iconGridSizeToolStripMenuItem.Checked = true;
 				this.smallGridSizeToolStripMenuItem.Checked = false;
 				this.mediumGridSizeToolStripMenuItem.Checked = false;
 				this.largeGridSizeToolStripMenuItem.Checked = false;
 			}
-			else if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.Small)
+			else if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.SmallGridSize)
 			{
 				this.iconGridSizeToolStripMenuItem.Checked = false;
 				this.smallGridSizeToolStripMenuItem.Checked = true;
 				this.mediumGridSizeToolStripMenuItem.Checked = false;
 				this.largeGridSizeToolStripMenuItem.Checked = false;
 			}
-			else if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.Medium)
+			else if (ListViewIconCleaningUpGridSize == IconCleaningUpGridSize.MediumGridSize)
 			{
 				this.iconGridSizeToolStripMenuItem.Checked = false;
 				this.smallGridSizeToolStripMenuItem.Checked = false;
@@ -782,17 +782,17 @@ namespace FileBoard
 
 		private void fitToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewBackgroundImageScaling = BackgroundImageScaling.Fit;
+			ListViewBackgroundImageScaling = BackgroundImageScaling.FitScaling;
 		}
 
 		private void stretchToFillToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewBackgroundImageScaling = BackgroundImageScaling.FillTheWindow;
+			ListViewBackgroundImageScaling = BackgroundImageScaling.StretchToFillScaling;
 		}
 
 		private void setMagnificationToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewBackgroundImageScaling = BackgroundImageScaling.SetMagnification;
+			ListViewBackgroundImageScaling = BackgroundImageScaling.SetMagnificationScaling;
 		}
 
 		private void hideBlankSpaceToolStripMenuItem_Click(object sender, System.EventArgs e)
@@ -828,22 +828,22 @@ namespace FileBoard
 
 		private void iconGridSizeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.IconSizeLinked;
+			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.IconGridSize;
 		}
 
 		private void smallGridSizeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.Small;
+			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.SmallGridSize;
 		}
 
 		private void mediumGridSizeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.Medium;
+			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.MediumGridSize;
 		}
 
 		private void largeGridSizeToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.Large;
+			ListViewIconCleaningUpGridSize = IconCleaningUpGridSize.LargeGridSize;
 		}
 
 		private void showViewOptionsToolStripMenuItem_Click(object sender, System.EventArgs e)

@@ -130,6 +130,65 @@ public partial class Board : Form, ISerializable {
                 base.Dispose(true);
         }
     }
+
+    // 逆シリアル化用コンストラクタ
+    protected Board(SerializationInfo info, StreamingContext context)
+        : base() {
+        bool succeeded = false;
+        try {
+            // 初期化中
+            IsInitializing = true;
+            m_deserializing = true;
+
+            // コンポーネント初期化
+            InitializeComponent();
+
+            // 背景画像をセット
+            m_fileBoardListView.SetDefaultBackgroundImage();
+
+            // ボードを初期化
+            InitializeBoard();
+
+            // GetObjectData で書き込んだ値を復元
+            Bounds = (Rectangle) info.GetValue("Bounds", typeof(Rectangle));
+            ID = info.GetUInt32("ID");
+            Name = info.GetString("Name");
+            LastAccessDateTime = info.GetDateTime("LastAccessDateTime");
+            NumberOfFiles = info.GetUInt32("NumberOfFiles");
+            NumberOfDirectories = info.GetUInt32("NumberOfDirectories");
+            LastFileID = info.GetUInt32("LastFileID");
+            ListViewBackColor = (Color) info.GetValue("BackColor", typeof(Color));
+            ListViewBackgroundImageMagnification = info.GetUInt32("BackgroundImageMagnification");
+            ListViewBackgroundImageOpaque = info.GetUInt32("BackgroundImageOpaque");
+            ListViewBackgroundImageScaling = (BackgroundImageScaling) info.GetValue("BackgroundImageScaling", typeof(BackgroundImageScaling));
+            ListViewHideBlankSpace = info.GetBoolean("HideBlankSpace");
+            ListViewIconSize = info.GetInt32("IconSize");
+            ListViewShowIconPreview = info.GetBoolean("ShowIconPreview");
+            ListViewItemFont = (Font) info.GetValue("ItemFont", typeof(Font));
+            ListViewItemForeColor = (Color) info.GetValue("ItemForeColor", typeof(Color));
+            ListViewIconCleaningUpGridSize = (IconCleaningUpGridSize) info.GetValue("IconCleaningUpGridSize", typeof(IconCleaningUpGridSize));
+            m_fileBoardListView.CurrentSortingColumn = info.GetInt32("CurrentSortingColumn");
+            m_fileBoardListView.CurrentSortOrder = (SortOrder) info.GetValue("CurrentSortOrder", typeof(SortOrder));
+            m_fileBoardListView.ColumnsAttributes = (ColumnAttributes[]) info.GetValue("ColumnsAttributes", typeof(ColumnAttributes[]));
+            ListViewView = (View) info.GetValue("View", typeof(View));
+            IsOpening = info.GetBoolean("IsOpening");
+            if (info.GetBoolean("IsMaximized")) {
+                WindowState = FormWindowState.Maximized;
+            }
+
+            // 保存された位置で表示する
+            m_created = false;
+
+            m_deserializing = false;
+            IsInitializing = false;
+            m_fileBoardListView.IsParentInitializing = false;
+            succeeded = true;
+        } finally {
+            //例外が発生している場合にDisposeを呼ぶ
+            if (!succeeded)
+                base.Dispose(true);
+        }
+    }
     #endregion
 
     #region ボード用メソッド

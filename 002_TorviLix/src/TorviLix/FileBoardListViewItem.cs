@@ -210,6 +210,61 @@ namespace ValsaTia.Windows.Forms
             this.RefreshPosition();
         }
 
+        public void RefreshFileAttributes()
+        {
+            string size = "";
+            string modificationDate = "";
+            string creationDate = "";
+            string accessDate = "";
+            bool exists = this.Exists || this.IsAvailableVolume;
+
+            if (this.Exists && !this.IsVolume)
+            {
+                FileSystemInfo info;
+                if (this.IsDirectory)
+                {
+                    info = new DirectoryInfo(this.Path);
+                }
+                else
+                {
+                    info = new FileInfo(this.Path);
+                    size = string.Format("{0} KB", Module1.RoundUp((float)((FileInfo)info).Length / 1024.0f));
+                }
+                modificationDate = info.LastWriteTime.ToString("yyyy/MM/dd H:mm");
+                creationDate = info.CreationTime.ToString("yyyy/MM/dd H:mm");
+                accessDate = info.LastAccessTime.ToString("yyyy/MM/dd H:mm");
+            }
+
+            // 列の順序: 名前, サイズ, 種類, 更新日時, 場所, 作成日時, アクセス日時
+            string[] values = new string[] { size, this.TypeName, modificationDate, this.Location, creationDate, accessDate };
+            while (this.SubItems.Count < values.Length + 1)
+            {
+                this.SubItems.Add("");
+            }
+            for (int i = 0; i < values.Length; i++)
+            {
+                this.SubItems[i + 1].Text = values[i];
+            }
+            this.SubItems[1].Name = "サイズ";
+            this.SubItems[2].Name = "種類";
+
+            if (exists != m_exists)
+            {
+                m_exists = exists;
+                this.RefreshIcon();
+            }
+        }
+
+        public IContextMenu2 ContextMenu()
+        {
+            if (!this.Exists && !this.IsAvailableVolume)
+            {
+                return null;
+            }
+
+            return new ShellContextMenu(this.Path);
+        }
+
         public void PrepareEdit()
         {
             if (!this.IsVolume)
@@ -468,6 +523,25 @@ namespace ValsaTia.Windows.Forms
             }
 
             return bitmap;
+        }
+
+        protected Bitmap IconBitmapWithSize(Size size, bool generic)
+        {
+            Bitmap bitmap = null;
+
+            try
+            {
+                if (generic)
+                    bitmap = SystemIcons.Application.ToBitmap();
+                else
+                    bitmap = Icon.ExtractAssociatedIcon(this.Path).ToBitmap();
+            }
+            catch (Exception)
+            {
+                return null;
+            }
+
+            return FittingBitmapWithBitmap(bitmap, size);
         }
 
         protected void ReplaceIconInImageList(object icon, ImageList imageList)
@@ -844,6 +918,24 @@ namespace ValsaTia.Windows.Forms
             }
         }
 
+        public string TypeName
+        {
+            get
+            {
+                if (this.IsVolume)
+                    return "ローカル ディスク";
+
+                if (this.IsDirectory)
+                    return "ファイル フォルダー";
+
+                string extension = System.IO.Path.GetExtension(this.Path);
+                if (string.IsNullOrEmpty(extension))
+                    return "ファイル";
+
+                return string.Format("{0} ファイル", extension.Substring(1).ToUpper());
+            }
+        }
+
         public string VolumeDisplayName
         {
             get
@@ -974,6 +1066,10 @@ namespace ValsaTia.Windows.Forms
         }
 
         public new string Text {
+
+            get {
+                return base.Text;
+            }
 
             set {
                 TextChangedEventArgs e = new TextChangedEventArgs(value, base.Text);

@@ -148,15 +148,15 @@ namespace FileBoard
 					m_radioBtnDisplayCurrent.Checked = true;
 				}
 
-				if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.StretchToFill)
+				if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.StretchToFillScaling)
 				{
 					m_radioBtnStretchToFill.Checked = true;
 				}
-				else if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.Fit)
+				else if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.FitScaling)
 				{
 					m_radioBtnFit.Checked = true;
 				}
-				else if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.SetMagnification)
+				else if (m_board.ListViewBackgroundImageScaling == BackgroundImageScaling.SetMagnificationScaling)
 				{
 					m_radioBtnSetMagnification.Checked = true;
 				}
@@ -308,15 +308,15 @@ namespace FileBoard
 			{
 				if (m_radioBtnStretchToFill.Checked)
 				{
-					return BackgroundImageScaling.StretchToFill;
+					return BackgroundImageScaling.StretchToFillScaling;
 				}
 				else if (m_radioBtnFit.Checked)
 				{
-					return BackgroundImageScaling.Fit;
+					return BackgroundImageScaling.FitScaling;
 				}
 				else
 				{
-					return BackgroundImageScaling.SetMagnification;
+					return BackgroundImageScaling.SetMagnificationScaling;
 				}
 
 			}
