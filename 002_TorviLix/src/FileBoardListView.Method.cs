@@ -252,6 +252,14 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			ArrayList arrayList = new ArrayList(items.Length);
+			// Mono の ListView は項目を削除しても表示順の表を作り直さず、後の Position の設定で例外になる。
+			// 詳細表示を経由させて表を作り直させる (.NET では何もしない)
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				System.Windows.Forms.View view = base.View;
+				base.View = System.Windows.Forms.View.Details;
+				base.View = view;
+			}
 			foreach (FileBoardListViewItem fileBoardListViewItem in items)
 			{
 				Point position = fileBoardListViewItem.Position;
