@@ -83,11 +83,6 @@ internal static class Ui
         return Field<FileBoard.Board>(item.Tag, "handle");
     }
 
-    public static FileBoard.BoardInfo Info(ListViewItem item)
-    {
-        return Field<FileBoard.BoardInfo>(item.Tag, "boardInfo");
-    }
-
     public static FileBoardListView View(FileBoard.Board board)
     {
         return Field<FileBoardListView>(board, "m_fileBoardListView");
