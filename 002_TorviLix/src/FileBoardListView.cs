@@ -1356,7 +1356,7 @@ namespace ValsaTia.Windows.Forms
 
 		protected void BeginEditItem(object item)
 		{
-			Invoke(new BeginEditItemDelegate(((FileBoardListViewItem)item).BeginEdit));
+			Invoke(new BeginEditItemDelegate(((FileBoardListViewItem)item).BeginEditAfterEndEdit));
 		}
 
 		protected override void OnAfterLabelEdit(LabelEditEventArgs e)

@@ -162,27 +162,42 @@ public class BoardTests
         board.Close();
     }
 
+    // 選択してフォーカスした項目の中央 (キーやクリックを送る位置)
+    private static Point Select(FileBoardListView view, FileBoardListViewItem item)
+    {
+        item.Selected = true;
+        item.Focused = true;
+        view.Focus();
+        return new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+    }
+
+    // 開いている編集ボックスに名前を打ち、Enter で編集を終える
+    private static void TypeName(FileBoardListView view, Point at, string name)
+    {
+        Ui.Input(view, at, "type " + name);
+        Ui.Input(view, at, "key Return");
+        Ui.WaitFor(() => !view.IsEditing);
+    }
+
     [Fact]
     public void F2RenamesTheFileOnDiskAfterAskingAndUndoRenamesItBack()
     {
         Board board = NewBoard();
         FileBoardListView view = Ui.View(board);
         string path = Ui.TempFile("a.txt");
-        Ui.Call(view, "AddFiles", new[] { path }, false);
+        Ui.Call(view, "AddFiles", new[] { path, Ui.TempFile("z.txt") }, false);
         FileBoardListViewItem item = Item(view, 0);
-        item.Focused = true;
-        int editsBegun = 0;
-        view.BeforeLabelEdit += delegate { editsBegun++; };
+        Point at = Select(view, item);
 
-        Ui.Call(view, "OnKeyDown", new KeyEventArgs(Keys.F2));
-        Assert.Equal(1, editsBegun);
-        Ui.SetField(view, "m_editing", true);
-        List<string> asked = Ui.Answering(DialogResult.Yes, () => Ui.Call(view, "OnAfterLabelEdit", new LabelEditEventArgs(0, "b.txt")));
+        Ui.Input(view, at, "key F2");
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
+        List<string> asked = Ui.Answering(DialogResult.Yes, () => TypeName(view, at, "b.txt"));
 
         Assert.Contains("'a.txt' のファイル名が 'b.txt' に変更されますがよろしいですか", Assert.Single(asked));
         string renamed = Path.Combine(Path.GetDirectoryName(path), "b.txt");
-        Assert.True(File.Exists(renamed));
+        Assert.Equal(renamed, Assert.Single(Directory.GetFiles(Path.GetDirectoryName(path))));
         Assert.Equal(renamed, item.Path);
+        Assert.Equal("b.txt", item.Text);
 
         Ui.Click(board, "undoToolStripMenuItem_Click");
         Assert.True(File.Exists(path));
@@ -191,29 +206,33 @@ public class BoardTests
     }
 
     [Fact]
-    public void RenameRefusesABadCharacterAndAsksBeforeChangingTheExtension()
+    public void RenameEditsAgainAfterABadCharacterOrARefusedExtensionChangeAndAClickOnTheSelectedItemEdits()
     {
         Board board = NewBoard();
         FileBoardListView view = Ui.View(board);
         string path = Ui.TempFile("a.txt");
         Ui.Call(view, "AddFiles", new[] { path }, false);
-        FileBoardListViewItem item = Item(view, 0);
+        Point at = Select(view, Item(view, 0));
+        Ui.Input(view, at, "key F2");
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
 
-        int editsBegun = 0;
-        view.BeforeLabelEdit += delegate { editsBegun++; };
-
-        LabelEditEventArgs bad = new LabelEditEventArgs(0, "x/y.txt");
-        List<string> said = Ui.Answering(DialogResult.OK, () => item.ConcludeEdit(bad));
+        List<string> said = Ui.Answering(DialogResult.OK, () => TypeName(view, at, "x/y.txt"));
         Assert.Contains("ファイル名には次の文字は使えません", Assert.Single(said));
-        Assert.True(bad.CancelEdit);
-        Assert.True(Ui.WaitFor(() => editsBegun > 0));
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
 
-        LabelEditEventArgs extension = new LabelEditEventArgs(0, "a.md");
-        List<string> asked = Ui.Answering((form, text) => text.Contains("拡張子") ? DialogResult.No : DialogResult.Yes, () => item.ConcludeEdit(extension));
+        List<string> asked = Ui.Answering((form, text) => text.Contains("拡張子") ? DialogResult.No : DialogResult.Yes, () => TypeName(view, at, "a.md"));
         Assert.Contains("拡張子を変更すると", asked[1]);
-        Assert.True(extension.CancelEdit);
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
         Assert.True(File.Exists(path));
-        Ui.WaitFor(() => false);
+        Ui.Input(view, at, "key Escape");
+        Assert.True(Ui.WaitFor(() => !view.IsEditing));
+
+        // 選択済みの項目をもう一度ゆっくりクリックしても編集が始まる
+        Ui.Input(view, at, "mousedown 1");
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
+        Ui.Input(view, at, "mouseup 1");
+        Ui.Input(view, at, "key Escape");
+        Assert.True(Ui.WaitFor(() => !view.IsEditing));
         board.Close();
     }
 

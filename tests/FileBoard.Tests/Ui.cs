@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
@@ -130,16 +131,25 @@ internal static class Ui
         return texts;
     }
 
-    // 条件が満たされるまでメッセージを処理しながら待つ (最大 5 秒)
+    // 条件が満たされるまでメッセージを処理しながら待つ (最大 5 秒)。メッセージ ループと同じく、処理し終えるたびに Idle を起こす
     public static bool WaitFor(Func<bool> condition)
     {
         DateTime limit = DateTime.Now.AddSeconds(5);
         while (!condition() && DateTime.Now < limit)
         {
             Application.DoEvents();
+            Application.RaiseIdle(EventArgs.Empty);
             System.Threading.Thread.Sleep(20);
         }
         return condition();
+    }
+
+    // X のキーやマウスの入力を xdotool で送る。ウィンドウ マネージャーがないので、ポインターを control の上に置く
+    // (キーは Mono が最後にフォーカスしたコントロールに届く)
+    public static void Input(Control control, Point point, string actions)
+    {
+        Point screen = control.PointToScreen(point);
+        System.Diagnostics.Process.Start("xdotool", "mousemove " + screen.X + " " + screen.Y + " " + actions).WaitForExit();
     }
 
     public static void SetField(object target, string name, object value)

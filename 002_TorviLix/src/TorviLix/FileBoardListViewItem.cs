@@ -290,7 +290,8 @@ namespace ValsaTia.Windows.Forms
      
         public void ConcludeEdit(LabelEditEventArgs e)
         {
-            string label = e.Label;
+            // Mono の編集ボックスは Enter で終えた名前の末尾に改行を残す (.NET の名前に改行は入らない)
+            string label = e.Label == null ? null : e.Label.TrimEnd('\r', '\n');
 
             if (this.IsVolume)
             {
@@ -394,6 +395,8 @@ namespace ValsaTia.Windows.Forms
                     try
                     {
                         this.SetFileName(label);
+                        // 表示名は SetFileName が変えた。Mono では改行の残る e.Label で上書きさせない
+                        e.CancelEdit = label != e.Label;
                     }
                     catch (Exception ex)
                     {
@@ -420,7 +423,25 @@ namespace ValsaTia.Windows.Forms
 
         protected void CallBeginEdit(object dummy)
         {
-            this.ListView.Invoke(new BeginEditDelegate(this.BeginEdit));
+            this.ListView.Invoke(new BeginEditDelegate(this.BeginEditAfterEndEdit));
+        }
+
+        // Mono の ListView は取り消した編集を EndEdit の中の Application.DoEvents で終えるため、そこで始めた編集は
+        // その EndEdit に打ち切られる。Mono では DoEvents が起こさない Idle まで待って編集を始める (.NET ではすぐ始める)
+        internal void BeginEditAfterEndEdit()
+        {
+            if (Type.GetType("Mono.Runtime") == null)
+            {
+                this.BeginEdit();
+                return;
+            }
+            EventHandler idle = null;
+            idle = delegate
+            {
+                Application.Idle -= idle;
+                this.BeginEdit();
+            };
+            Application.Idle += idle;
         }
 
         protected void UpdatePosition()
