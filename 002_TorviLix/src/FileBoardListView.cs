@@ -1275,6 +1275,19 @@ namespace ValsaTia.Windows.Forms
 			base.OnGiveFeedback(gfbevent);
 		}
 
+		// ほかのプログラムのドロップは FileDrop を string[] で運ぶ。Mono の GetFileDropList は StringCollection しか読めない
+		private static StringCollection FileDropList(IDataObject data)
+		{
+			string[] files = data.GetData(DataFormats.FileDrop) as string[];
+			if (files == null)
+			{
+				return ((DataObject)data).GetFileDropList();
+			}
+			StringCollection stringCollection = new StringCollection();
+			stringCollection.AddRange(files);
+			return stringCollection;
+		}
+
 		protected override void OnDragEnter(DragEventArgs drgevent)
 		{
 			if (IsDragging)
@@ -1283,7 +1296,7 @@ namespace ValsaTia.Windows.Forms
 			}
 			else
 			{
-				StringCollection stringCollection = ((DataObject)drgevent.Data).GetFileDropList();
+				StringCollection stringCollection = FileDropList(drgevent.Data);
 				if (stringCollection != null && stringCollection.Count != 0)
 				{
 					drgevent.Effect = DragDropEffects.Copy;
@@ -1309,7 +1322,7 @@ namespace ValsaTia.Windows.Forms
 			}
 			else
 			{
-				StringCollection stringCollection = ((DataObject)drgevent.Data).GetFileDropList();
+				StringCollection stringCollection = FileDropList(drgevent.Data);
 				if (stringCollection != null && stringCollection.Count != 0)
 				{
 					string[] array2 = new string[stringCollection.Count];

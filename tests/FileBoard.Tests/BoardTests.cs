@@ -86,6 +86,27 @@ public class BoardTests
     }
 
     [Fact]
+    public void FilesDroppedFromAnotherProgramAreAddedWhereTheyAreDropped()
+    {
+        Board board = NewBoard();
+        FileBoardListView view = Ui.View(board);
+        // ほかのプログラムは FileDrop を string[] で渡す
+        DataObject drop = new DataObject(DataFormats.FileDrop, new[] { Ui.TempFile("a.txt"), Ui.TempFile("b.txt") });
+        Point at = new Point(200, 150);
+        Ui.Input(view, at, "");
+        Point screen = view.PointToScreen(at);
+        DragEventArgs e = new DragEventArgs(drop, 0, screen.X, screen.Y, DragDropEffects.Copy, DragDropEffects.None);
+        Ui.Call(view, "OnDragEnter", e);
+        Assert.Equal(DragDropEffects.Copy, e.Effect);
+        Ui.Call(view, "OnDragDrop", e);
+
+        Assert.Equal(2, view.Items.Count);
+        Point first = Item(view, 0).IconViewPosition, second = Item(view, 1).IconViewPosition;
+        AssertNear(at, new Point((first.X + second.X + view.IconSize) / 2, (first.Y + second.Y + view.IconSize) / 2));
+        board.Close();
+    }
+
+    [Fact]
     public void RemoveAsksFirstAndUndoBringsTheFileBack()
     {
         Board board = NewBoard();
