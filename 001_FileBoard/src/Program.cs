@@ -8,6 +8,7 @@ namespace FileBoard
         [STAThread]
         private static void Main()
         {
+            Application.EnableVisualStyles();
             Application.Run(new Library());
         }
     }
