@@ -11,13 +11,12 @@ using Xunit;
 
 public class BoardTests
 {
-    // Library の「新規作成」と同じく、ボードを作って表示し、アクティブになったときの処理を通す
+    // Library の「新規作成」と同じく、ボードを作って表示する (ウィンドウ マネージャーがないのでアクティブにはならない)
     private static Board NewBoard()
     {
         Ui.FreshData();
         Board board = new Board("ボード");
         board.Show();
-        Ui.Call(board, "OnActivated", EventArgs.Empty);
         return board;
     }
 

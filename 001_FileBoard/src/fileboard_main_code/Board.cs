@@ -73,6 +73,8 @@ public partial class Board : Form, ISerializable {
 
             IsInitializing = false;
             m_fileBoardListView.IsParentInitializing = false;
+
+            ResetListViewLimit();
             succeeded = true;
         } finally {
             //例外が発生している場合にDisposeを呼ぶ
