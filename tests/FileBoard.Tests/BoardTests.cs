@@ -205,7 +205,7 @@ public class BoardTests
         Board board = NewBoard();
         FileBoardListView view = Ui.View(board);
         string path = Ui.TempFile("a.txt");
-        Ui.Call(view, "AddFiles", new[] { path, Ui.TempFile("z.txt") }, false);
+        Ui.Call(view, "AddFiles", new[] { path }, false);
         FileBoardListViewItem item = Item(view, 0);
         Point at = Select(view, item);
 
