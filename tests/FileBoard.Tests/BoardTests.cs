@@ -182,13 +182,16 @@ public class BoardTests
         board.Close();
     }
 
-    // 選択してフォーカスした項目の中央 (キーやクリックを送る位置)
-    private static Point Select(FileBoardListView view, FileBoardListViewItem item)
+    // 項目を選択してフォーカスし、F2 で編集ボックスを開く。項目の中央 (キーやクリックを送る位置) を返す
+    private static Point PressF2(FileBoardListView view, FileBoardListViewItem item)
     {
         item.Selected = true;
         item.Focused = true;
         view.Focus();
-        return new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+        Point at = new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+        Ui.Input(view, at, "key F2");
+        Assert.True(Ui.WaitFor(() => view.IsEditing));
+        return at;
     }
 
     // 開いている編集ボックスに名前を打ち、Enter で編集を終える
@@ -207,10 +210,8 @@ public class BoardTests
         string path = Ui.TempFile("a.txt");
         Ui.Call(view, "AddFiles", new[] { path }, false);
         FileBoardListViewItem item = Item(view, 0);
-        Point at = Select(view, item);
+        Point at = PressF2(view, item);
 
-        Ui.Input(view, at, "key F2");
-        Assert.True(Ui.WaitFor(() => view.IsEditing));
         List<string> asked = Ui.Answering(DialogResult.Yes, () => TypeName(view, at, "b.txt"));
 
         Assert.Contains("'a.txt' のファイル名が 'b.txt' に変更されますがよろしいですか", Assert.Single(asked));
@@ -232,9 +233,7 @@ public class BoardTests
         FileBoardListView view = Ui.View(board);
         string path = Ui.TempFile("a.txt");
         Ui.Call(view, "AddFiles", new[] { path }, false);
-        Point at = Select(view, Item(view, 0));
-        Ui.Input(view, at, "key F2");
-        Assert.True(Ui.WaitFor(() => view.IsEditing));
+        Point at = PressF2(view, Item(view, 0));
 
         List<string> said = Ui.Answering(DialogResult.OK, () => TypeName(view, at, "x/y.txt"));
         Assert.Contains("ファイル名には次の文字は使えません", Assert.Single(said));
