@@ -245,6 +245,18 @@ namespace ValsaTia.Windows.Forms
 			AddFiles(filePaths, array, atCenter);
 		}
 
+		// Mono の ListView は表示順の表で項目を描き、クリックを判定する。詳細表示を経由させて表を項目の順に作り直させる
+		// (BeginUpdate と EndUpdate の間では作り直されない。.NET では何もしない)
+		private void RebuildMonoDisplayOrder()
+		{
+			if (Type.GetType("Mono.Runtime") != null)
+			{
+				System.Windows.Forms.View view = base.View;
+				base.View = System.Windows.Forms.View.Details;
+				base.View = view;
+			}
+		}
+
 		protected void RemoveItems(Array items)
 		{
 			if (items.Length == 0)
@@ -252,14 +264,8 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			ArrayList arrayList = new ArrayList(items.Length);
-			// Mono の ListView は項目を削除しても表示順の表を作り直さず、後の Position の設定で例外になる。
-			// 詳細表示を経由させて表を作り直させる (.NET では何もしない)
-			if (Type.GetType("Mono.Runtime") != null)
-			{
-				System.Windows.Forms.View view = base.View;
-				base.View = System.Windows.Forms.View.Details;
-				base.View = view;
-			}
+			// Mono の ListView は項目を削除しても表示順の表を作り直さず、後の Position の設定で例外になる
+			RebuildMonoDisplayOrder();
 			foreach (FileBoardListViewItem fileBoardListViewItem in items)
 			{
 				Point position = fileBoardListViewItem.Position;

@@ -311,6 +311,30 @@ public class BoardTests
         board.Close();
     }
 
+    [Theory]
+    [InlineData("tileToolStripMenuItem_Click")]
+    [InlineData("listToolStripMenuItem_Click")]
+    public void AfterAnIconIsMovedTheTileListAndIconViewsShowAndClickEveryFile(string handler)
+    {
+        Board board = NewBoard();
+        FileBoardListView view = Ui.View(board);
+        Ui.Call(view, "AddFiles", new[] { Ui.TempFile("a.txt"), Ui.TempFile("b.txt"), Ui.TempFile("c.txt") }, false);
+        // アイコンのドラッグのドロップと同じく、最後のアイコンを最初のアイコンの前へ動かす
+        Ui.Call(view, "MoveItems", new[] { Item(view, 2) }, new ValueType[] { new Point(0, 0) });
+        // 並べて表示や一覧にしても、アイコンに戻しても、どの項目もその場所のクリックで選択される
+        foreach (string each in new[] { handler, "largeIconToolStripMenuItem_Click" })
+        {
+            Ui.Click(board, each);
+            foreach (FileBoardListViewItem item in view.Items)
+            {
+                Point at = new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
+                Ui.Input(view, at, "mousedown 1 sleep 0.2 mouseup 1");
+                Assert.True(Ui.WaitFor(() => view.SelectedItems.Count == 1 && item.Selected), each + " " + item.Text);
+            }
+        }
+        board.Close();
+    }
+
     [Fact]
     public void CleanUpPutsIconsOnTheGrid()
     {
