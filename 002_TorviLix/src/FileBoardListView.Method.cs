@@ -257,6 +257,13 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
+		// Mono の ListView は EndUpdate のたびに項目の順に並べ直すが、動かしたアイコンの表示順の表は一部しか直さない
+		private new void EndUpdate()
+		{
+			base.EndUpdate();
+			RebuildMonoDisplayOrder();
+		}
+
 		protected void RemoveItems(Array items)
 		{
 			if (items.Length == 0)

@@ -1105,8 +1105,6 @@ namespace ValsaTia.Windows.Forms
 					}
 				}
 				EndUpdate();
-				// Mono では動かしたアイコンの表示順の表が表示の切り替えで崩れ、項目が一つ描かれずクリックもできなくなる
-				RebuildMonoDisplayOrder();
 			}
 		}
 

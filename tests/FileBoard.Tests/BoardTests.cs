@@ -314,17 +314,36 @@ public class BoardTests
     [Theory]
     [InlineData("tileToolStripMenuItem_Click")]
     [InlineData("listToolStripMenuItem_Click")]
-    public void AfterAnIconIsMovedTheTileListAndIconViewsShowAndClickEveryFile(string handler)
+    [InlineData("stretchToFillToolStripMenuItem_Click")]
+    [InlineData("hideBlankSpaceToolStripMenuItem_Click")]
+    [InlineData("reopen")]
+    [InlineData("narrow")]
+    public void AfterAnIconIsMovedEveryLaterUpdateShowsAndClicksEveryFile(string step)
     {
         Board board = NewBoard();
         FileBoardListView view = Ui.View(board);
         Ui.Call(view, "AddFiles", new[] { Ui.TempFile("a.txt"), Ui.TempFile("b.txt"), Ui.TempFile("c.txt") }, false);
         // アイコンのドラッグのドロップと同じく、最後のアイコンを最初のアイコンの前へ動かす
         Ui.Call(view, "MoveItems", new[] { Item(view, 2) }, new ValueType[] { new Point(0, 0) });
-        // 並べて表示や一覧にしても、アイコンに戻しても、どの項目もその場所のクリックで選択される
-        foreach (string each in new[] { handler, "largeIconToolStripMenuItem_Click" })
+        // 表示の切り替えや背景の設定、開き直し、枠のドラッグでの縮小の後も、アイコンに戻しても、どの項目もその場所のクリックで選択される
+        foreach (string each in new[] { step, "largeIconToolStripMenuItem_Click" })
         {
-            Ui.Click(board, each);
+            if (each == "reopen")
+            {
+                uint id = board.ID;
+                board.Close();
+                board = Board.OpenBoard(id);
+                board.Show();
+                view = Ui.View(board);
+            }
+            else if (each == "narrow")
+            {
+                Ui.Call(board, "OnResizeBegin", EventArgs.Empty);
+                board.Width = 200;
+                Ui.Call(board, "OnResizeEnd", EventArgs.Empty);
+            }
+            else
+                Ui.Click(board, each);
             foreach (FileBoardListViewItem item in view.Items)
             {
                 Point at = new Point(item.Bounds.X + item.Bounds.Width / 2, item.Bounds.Y + item.Bounds.Height / 2);
