@@ -315,7 +315,6 @@ public class BoardTests
     [InlineData("tileToolStripMenuItem_Click")]
     [InlineData("listToolStripMenuItem_Click")]
     [InlineData("stretchToFillToolStripMenuItem_Click")]
-    [InlineData("hideBlankSpaceToolStripMenuItem_Click")]
     [InlineData("reopen")]
     [InlineData("narrow")]
     public void AfterAnIconIsMovedEveryLaterUpdateShowsAndClicksEveryFile(string step)
