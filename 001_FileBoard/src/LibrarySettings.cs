@@ -80,6 +80,8 @@ namespace FileBoard {
 			}
 
 			m_checkBoxShowIcon.Checked = setting.LibShowIcon;
+			m_checkBoxLastAccessed.Checked = setting.LibShowLastAccessed;
+			m_checkBoxNumFiles.Checked = setting.LibShowNumFiles;
 
 			if(setting.LibView == View.Details) {
 				m_rBtnDetails.Checked = true;
@@ -416,6 +418,7 @@ namespace FileBoard {
 			} else {
 				if(tmpstr == "" || Convert.ToUInt32(tmpstr) == 0) {
 					MessageBox.Show("Error: Enter a number other than zero.");
+					this.DialogResult = DialogResult.None;
 					m_numericUpDownNum.Focus(); 
 					if (setting != null && setting is IDisposable) ((IDisposable)setting).Dispose();
 					return;
@@ -449,7 +452,8 @@ namespace FileBoard {
 		private void numericUpDownNum_TextChanged(object sender, EventArgs e) {
 
 			if(m_numericUpDownNum.Text.Length != 0) {
-				if(m_numericUpDownNum.Text.Length <= 3 && Convert.ToInt32(m_numericUpDownNum.Text) >= 1) {
+				int num;
+				if(m_numericUpDownNum.Text.Length <= 3 && int.TryParse(m_numericUpDownNum.Text, out num) && num >= 1) {
 					m_strStorage = m_numericUpDownNum.Text;	
 				} else {
 					m_numericUpDownNum.Text = m_strStorage;

@@ -393,6 +393,23 @@ public class BoardTests
                 Assert.Equal(DialogResult.None, dialog.DialogResult);
             }
             Assert.Equal(new[] { "背景画像用ファイルを指定してください。", "指定されたファイルは存在しません。", "指定されたファイルは画像ファイルでない可能性があります。\n画像ファイルを指定してください。" }, said);
+
+            // 一時保管場所に書き込めない
+            string blocker = Path.Combine(Path.Combine(Path.GetTempPath(), "FileBoard_Temp"), board.ID.ToString());
+            if (Directory.Exists(blocker))
+                Directory.Delete(blocker, true);
+            Directory.CreateDirectory(Path.GetDirectoryName(blocker));
+            File.WriteAllText(blocker, "");
+            try
+            {
+                said = Ui.Answering(DialogResult.OK, () => Ui.Click(dialog, "btnOk_Click"));
+            }
+            finally
+            {
+                File.Delete(blocker);
+            }
+            Assert.Equal("ファイル処理中にエラーが起きました。\n恐れ入りますが、もう一度やり直してください。", Assert.Single(said));
+            Assert.Equal(DialogResult.None, dialog.DialogResult);
         }
         board.Close();
     }

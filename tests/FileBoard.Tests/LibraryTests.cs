@@ -146,6 +146,7 @@ public class LibraryTests
         Assert.Empty(list.Items);
         Assert.Empty(BoardInfoCollection.Load().Items);
         Assert.False(Directory.Exists(Path.Combine(db, "0")));
+        Ui.Field<ToolStripMenuItem>(library, "m_menuRename").PerformClick();
         library.Close();
     }
 
@@ -229,11 +230,14 @@ public class LibraryTests
         Ui.FreshData();
         using (LibrarySettings dialog = new LibrarySettings())
         {
+            dialog.Show();
             Ui.Field<ComboBox>(dialog, "m_comboBoxExpirationType").SelectedIndex = (int)LibrarySettings.ExpirationUnit.WEEKS;
             NumericUpDown number = Ui.Field<NumericUpDown>(dialog, "m_numericUpDownNum");
+            Ui.Field<TextBox>(number, "txtView").Text = "-";
             Ui.Field<TextBox>(number, "txtView").Text = "";
-            List<string> said = Ui.Answering(DialogResult.OK, () => Ui.Click(dialog, "ok_Click"));
+            List<string> said = Ui.Answering(DialogResult.OK, () => Ui.Field<Button>(dialog, "m_btnOk").PerformClick());
             Assert.Contains("Enter a number other than zero", Assert.Single(said));
+            Assert.Equal(DialogResult.None, dialog.DialogResult);
             Assert.Equal(LibrarySettings.ExpirationUnit.NONE, FileBoardSetting.LoadSetting().ExpirationUnit);
 
             number.Text = "3";

@@ -741,6 +741,9 @@ namespace FileBoard
 				System.Drawing.SolidBrush wBrush = new System.Drawing.SolidBrush(board.ListViewBackColor);
 				icon = new System.Drawing.Rectangle(1, 1, imgList.ImageSize.Width - 2, imgList.ImageSize.Height - 2);
 				curGraphics.FillRectangle(wBrush, icon);
+				curPen.Dispose();
+				wBrush.Dispose();
+				curGraphics.Dispose();
 				
 				return retImage;
 			}
@@ -769,6 +772,8 @@ namespace FileBoard
 			
 			curGraphics.InterpolationMode = InterpolationMode.High;
 			curGraphics.DrawImage(newBitmap, icon);
+			curGraphics.Dispose();
+			newBitmap.Dispose();
 			
 			return retImage;
 		}
@@ -807,6 +812,9 @@ namespace FileBoard
 				System.Drawing.SolidBrush wBrush = new System.Drawing.SolidBrush(backColor);
 				icon = new System.Drawing.Rectangle(1, 1, imgList.ImageSize.Width - 2, imgList.ImageSize.Height - 2);
 				curGraphics.FillRectangle(wBrush, icon);
+				curPen.Dispose();
+				wBrush.Dispose();
+				curGraphics.Dispose();
 				
 				return retImage;
 			}
@@ -835,6 +843,8 @@ namespace FileBoard
 			
 			curGraphics.InterpolationMode = InterpolationMode.High;
 			curGraphics.DrawImage(newBitmap, icon);
+			curGraphics.Dispose();
+			newBitmap.Dispose();
 			
 			return retImage;
 		}
@@ -1739,7 +1749,10 @@ namespace FileBoard
 // 説明  : リストビューで選択されているボードの編集を開始する
 		private void menuRename_Click(object sender, System.EventArgs e)
 		{
-			this.m_boardList.FocusedItem.BeginEdit();
+			if(this.m_boardList.FocusedItem != null)
+			{
+				this.m_boardList.FocusedItem.BeginEdit();
+			}
 		}
 //
 // 説明  : すべてのボードを選択する
@@ -1820,6 +1833,10 @@ namespace FileBoard
 						while(i != this.m_boardList.Items.Count);
 						
 						newBoard = Board.DuplicateBoard(((Library.BoardData)curItem.Tag).id, nextName);
+						if(newBoard == null)
+						{
+							continue;
+						}
 						
 						newList.Text = newBoard.Name;
 						
@@ -1896,6 +1913,7 @@ namespace FileBoard
 				this.m_boardList.View = curSetting.LibView;
 				this.m_boardList.Columns[this.m_columnHeaderName.Index].Width = curSetting.LibColWidthName;
 			}
+			dlg.Dispose();
 		}
 #endregion
 //-------------------------------------
@@ -2550,6 +2568,7 @@ namespace FileBoard
 		{
 			LibrarySettings dlg = new LibrarySettings();
 			dlg.ShowDialog(this);
+			dlg.Dispose();
 		}
 
 		private void menuShowSplash_Click(object sender, System.EventArgs e)

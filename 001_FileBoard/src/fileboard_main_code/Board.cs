@@ -217,6 +217,8 @@ public partial class Board : Form, ISerializable {
 
     public static Board DuplicateBoard(uint ID, String name) {
         Board board = OpenBoard(ID);
+        if (board == null)
+            return null;
 
         uint id;
 
@@ -750,6 +752,7 @@ public partial class Board : Form, ISerializable {
                 brush = new SolidBrush(ListViewBackColor);
                 rect = new Rectangle(0, 0, iconSize.Width, iconSize.Height);
                 imageGraphics.FillRectangle(brush, rect);
+                brush.Dispose();
             } else {
                 float magnification;
                 Rectangle rect;
@@ -772,6 +775,7 @@ public partial class Board : Form, ISerializable {
             }
         }
         Icon = Icon.FromHandle(((Bitmap) image).GetHicon());
+        image.Dispose();
     }
 
     private void UpdateCountLabel() {

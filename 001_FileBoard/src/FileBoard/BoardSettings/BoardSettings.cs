@@ -1213,7 +1213,7 @@ namespace FileBoard
 				fileName = fileName.Trim();	// 念のため
 				if ((fileName != null) & (fileName != ""))
 				{
-					if (System.IO.File.Exists(m_textBoxImgFileName.Text))
+					if (System.IO.File.Exists(fileName))
 					{
 						// m_image で表示されているファイルを削除するとき、「使用中だからセキュリティエラー」になるので、
 						// いったんコピーして、そちらをフォームで開く。開いていたファイルは、アクセス禁止が外れて且つ利用していない
@@ -1231,7 +1231,7 @@ namespace FileBoard
 							bool copied = true;
 							try
 							{
-								System.IO.File.Copy(m_textBoxImgFileName.Text, strPath, true);
+								System.IO.File.Copy(fileName, strPath, true);
 								System.IO.File.SetAttributes(strPath, System.IO.FileAttributes.Normal);
 							}
 							catch (ArgumentException)
@@ -1260,6 +1260,12 @@ namespace FileBoard
 							this.DialogResult = DialogResult.None;
 							m_image = image;
 							m_textBoxImgFileName.Focus();
+						}
+						catch (Exception ex) when (ex is System.IO.IOException || ex is UnauthorizedAccessException)
+						{
+							// ファイルが使用中の場合や、一時保管場所に書き込めない場合。
+							MessageBox.Show(this, "ファイル処理中にエラーが起きました。\n恐れ入りますが、もう一度やり直してください。", "表示オプション", MessageBoxButtons.OK, MessageBoxIcon.Error);
+							this.DialogResult = DialogResult.None;
 						}
 					}
 					else
