@@ -493,7 +493,14 @@ namespace ValsaTia.Windows.Forms
 				Graphics plainGraphics = Graphics.FromImage(image);
 				Rectangle plainRect = new Rectangle(0, 0, image.Width, image.Height);
 				plainGraphics.FillRectangle(solidBrush, plainRect);
+				plainGraphics.Dispose();
+				solidBrush.Dispose();
+				Image oldImage = BackgroundImage;
 				BackgroundImage = image;
+				if (oldImage != null)
+				{
+					oldImage.Dispose();
+				}
 				return;
 			}
 			int scaledWidth = (int)((double)PlainBackgroundImage.Width * BackgroundImageMagnification / 100.0);
@@ -578,7 +585,15 @@ namespace ValsaTia.Windows.Forms
 			ImageAttributes imageAttributes = new ImageAttributes();
 			imageAttributes.SetColorMatrix(colorMatrix);
 			graphics.DrawImage(PlainBackgroundImage, rect2, 0, 0, PlainBackgroundImage.Width, PlainBackgroundImage.Height, GraphicsUnit.Pixel, imageAttributes);
+			graphics.Dispose();
+			solidBrush.Dispose();
+			imageAttributes.Dispose();
+			Image oldBackgroundImage = BackgroundImage;
 			BackgroundImage = image2;
+			if (oldBackgroundImage != null)
+			{
+				oldBackgroundImage.Dispose();
+			}
 			GC.Collect();
 		}
 

@@ -157,6 +157,7 @@ namespace ValsaTia.Windows.Forms
                     Graphics smallG = Graphics.FromImage(smallBitmap);
                     smallG.CompositingQuality = CompositingQuality.GammaCorrected;
                     smallG.DrawImage(m_lostBitmap, rect);
+                    smallG.Dispose();
 
                     int lml = Math.Min(largeBitmap.Width, largeBitmap.Height);
                     rect.X = (largeBitmap.Width - lml) / 2;
@@ -165,6 +166,7 @@ namespace ValsaTia.Windows.Forms
                     Graphics largeG = Graphics.FromImage(largeBitmap);
                     largeG.CompositingQuality = CompositingQuality.GammaCorrected;
                     largeG.DrawImage(m_lostBitmap, rect);
+                    largeG.Dispose();
                 }
             }
 
@@ -536,6 +538,9 @@ namespace ValsaTia.Windows.Forms
                 Bitmap ib = new Bitmap(this.Path);
                 if (ib != null){
                     bitmap = FittingBitmapWithBitmap(ib, size);
+                    if (bitmap == ib)
+                        bitmap = new Bitmap(ib);
+                    ib.Dispose();
                 }
             }
             catch (Exception)
@@ -555,7 +560,8 @@ namespace ValsaTia.Windows.Forms
                 if (generic)
                     bitmap = SystemIcons.Application.ToBitmap();
                 else
-                    bitmap = Icon.ExtractAssociatedIcon(this.Path).ToBitmap();
+                    using (Icon icon = Icon.ExtractAssociatedIcon(this.Path))
+                        bitmap = icon.ToBitmap();
             }
             catch (Exception)
             {
