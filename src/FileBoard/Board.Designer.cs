@@ -653,8 +653,7 @@ namespace FileBoard
 
 			}
 			this.hideBlankSpaceToolStripMenuItem.Checked = ListViewHideBlankSpace;
-			var flag = ListViewBackgroundImageScaling != BackgroundImageScaling.StretchToFillScaling ? (byte) 1 : (byte) 0;
-			this.hideBlankSpaceToolStripMenuItem.Enabled = flag != 0;
+			this.hideBlankSpaceToolStripMenuItem.Enabled = ListViewBackgroundImageScaling != BackgroundImageScaling.StretchToFillScaling;
 			if (ListViewBackgroundImageScaling == BackgroundImageScaling.SetMagnificationScaling &&
 			    ListViewView == View.LargeIcon && ListViewBackgroundImage == null)
 			{
@@ -797,8 +796,7 @@ namespace FileBoard
 
 		private void hideBlankSpaceToolStripMenuItem_Click(object sender, System.EventArgs e)
 		{
-			var flag = ListViewHideBlankSpace ? (byte) 0 : (byte) 1;
-			ListViewHideBlankSpace = flag != 0;
+			ListViewHideBlankSpace = !ListViewHideBlankSpace;
 		}
 
 		private void largeIconToolStripMenuItem_Click(object sender, System.EventArgs e)

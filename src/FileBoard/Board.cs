@@ -430,7 +430,7 @@ public partial class Board : Form, ISerializable {
         info.AddValue("ColumnsAttributes", m_fileBoardListView.ColumnsAttributes);
         info.AddValue("View", ListViewView);
         info.AddValue("IsOpening", IsOpening);
-        info.AddValue("IsMaximized", (WindowState == FormWindowState.Maximized ? (byte) 1 : (byte) 0) != 0);
+        info.AddValue("IsMaximized", WindowState == FormWindowState.Maximized);
     }
 
     public new void Show() {

@@ -328,7 +328,6 @@ namespace FileBoard
 		/// <value>空白を表示しないかどうか。</value>
 		public bool HideBlank
 		{
-			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			get {return m_checkBoxHideBlank.Checked;}
 		}
 		
@@ -393,7 +392,6 @@ namespace FileBoard
 		/// <value>表示する場合は true、それ以外の場合は false。</value>
 		public bool ShowPreviewAsIcon
 		{
-			[return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.U1)]
 			get {return m_checkBoxPreview.Checked;}
 		}
 

@@ -7,7 +7,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
-using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters;
 using System.Runtime.Serialization.Formatters.Binary;
@@ -574,7 +573,7 @@ namespace FileBoard
 			this.OnBoardBackImageChanged(sender, null);
 		}
 		
-		protected void AddBoardToList(Library.BoardData bData, [MarshalAs(UnmanagedType.U1)] bool selected)
+		protected void AddBoardToList(Library.BoardData bData, bool selected)
 		{
 			System.Windows.Forms.ListViewItem newList = new System.Windows.Forms.ListViewItem();
 			newList.Text = bData.handle.Name;
@@ -619,7 +618,7 @@ namespace FileBoard
 			}
 		}
 		
-		protected void AddBoardToList(Library.BoardData boardData, BoardInfo bInfo, [MarshalAs(UnmanagedType.U1)] bool selected)
+		protected void AddBoardToList(Library.BoardData boardData, BoardInfo bInfo, bool selected)
 		{
 			System.Windows.Forms.ListViewItem newList = new System.Windows.Forms.ListViewItem();
 			newList.Text = bInfo.Name;
@@ -937,7 +936,7 @@ namespace FileBoard
 			return ((DateTime)lastAccessed).ToString("yyyy/MM/dd H:mm");
 		}
 		
-		private void DeleteExpiredBoard([MarshalAs(UnmanagedType.U1)] bool onlyBoardInfo)
+		private void DeleteExpiredBoard(bool onlyBoardInfo)
 		{
 			int cntDel = 0;
 			for(cntDel = 0; cntDel < this.m_lvItemIndicesToDel.Count; cntDel++)

@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using System.Runtime.InteropServices;
 
 namespace ValsaTia.FileBoard
 {
@@ -12,7 +11,6 @@ namespace ValsaTia.FileBoard
 
 		public bool CanUndo
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				int count = m_stackUndo.Count;
@@ -22,7 +20,6 @@ namespace ValsaTia.FileBoard
 
 		public bool CanRedo
 		{
-			[return: MarshalAs(UnmanagedType.U1)]
 			get
 			{
 				int count = m_stackRedo.Count;
@@ -80,7 +77,7 @@ namespace ValsaTia.FileBoard
 			return (ActionInfo)m_stackUndo.Peek();
 		}
 
-		protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		protected virtual void Dispose(bool disposing)
 		{
 			if (disposing)
 			{

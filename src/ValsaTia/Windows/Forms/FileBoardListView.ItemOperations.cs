@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Specialized;
 using System.Drawing;
-using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
 namespace ValsaTia.Windows.Forms
@@ -966,7 +965,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ItemAdded(object sender, ItemEventArgs e)
 		{
 			ItemEventHandler itemAddedEvent = ItemAdded;
@@ -976,7 +974,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ItemsFinishedAdding(object sender, EventArgs e)
 		{
 			EventHandler itemsFinishedAddingEvent = ItemsFinishedAdding;
@@ -986,7 +983,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ItemPropertyChanged(object sender, ItemEventArgs e)
 		{
 			ItemEventHandler itemPropertyChangedEvent = ItemPropertyChanged;
@@ -996,7 +992,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ItemRemoving(object sender, ItemEventArgs e)
 		{
 			ItemEventHandler itemRemovingEvent = ItemRemoving;
@@ -1006,7 +1001,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ItemsFinishedRemoving(object sender, EventArgs e)
 		{
 			EventHandler itemsFinishedRemovingEvent = ItemsFinishedRemoving;
@@ -1016,7 +1010,6 @@ namespace ValsaTia.Windows.Forms
 			}
 		}
 
-		[SpecialName]
 		protected void raise_ContextMenuHandleChanged(object sender, EventArgs e)
 		{
 			EventHandler contextMenuHandleChangedEvent = ContextMenuHandleChanged;

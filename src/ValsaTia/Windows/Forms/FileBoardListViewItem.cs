@@ -1030,7 +1030,7 @@ namespace ValsaTia.Windows.Forms
             {
                 try
                 {
-                    return ((byte)((int)File.GetAttributes(this.Path) >> 4 & 0x01)) != 0;
+                    return (File.GetAttributes(this.Path) & FileAttributes.Directory) != 0;
                 }
                 catch (Exception)
                 {
@@ -1043,7 +1043,7 @@ namespace ValsaTia.Windows.Forms
         {
             get
             {
-                return (this.Path == System.IO.Path.GetPathRoot(this.Path) ? 1 : 0) != 0;
+                return this.Path == System.IO.Path.GetPathRoot(this.Path);
             }
         }
 
@@ -1053,7 +1053,7 @@ namespace ValsaTia.Windows.Forms
             {
                 if (this.IsVolume)
                 {
-                    return (byte)(Array.IndexOf(Directory.GetLogicalDrives(), this.Path) == -1 ? 0 : 1) != 0;
+                    return Array.IndexOf(Directory.GetLogicalDrives(), this.Path) != -1;
                 }
 
                 return false;
@@ -1176,7 +1176,6 @@ namespace ValsaTia.Windows.Forms
         }
         protected delegate void BeginEditDelegate();
 
-        [System.Runtime.CompilerServices.SpecialName]
         protected void raise_TextChangedInternally(object value0, TextChangedEventArgs value1)
         {
 
