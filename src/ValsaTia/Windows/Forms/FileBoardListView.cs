@@ -92,7 +92,7 @@ namespace ValsaTia.Windows.Forms
 
 		public FileBoardListView()
 		{
-			bool flag = false;
+			bool succeeded = false;
 			try
 			{
 				m_initializing = true;
@@ -151,11 +151,11 @@ namespace ValsaTia.Windows.Forms
 				IsDragging = false;
 				IsResizing = false;
 				m_initializing = false;
-				flag = true;
+				succeeded = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!succeeded)
 				{
 					base.Dispose(true);
 				}
@@ -287,16 +287,16 @@ namespace ValsaTia.Windows.Forms
 					{
 						if (PlainBackgroundImage == null)
 						{
-							Size size2 = Screen.PrimaryScreen.WorkingArea.Size;
+							Size workingAreaSize = Screen.PrimaryScreen.WorkingArea.Size;
 							Form form = FindForm();
 							if (form != null)
 							{
-								Size size3 = form.Size;
-								size2.Width = size.Width + (size2.Width - size3.Width);
-								size2.Height = size.Height + (size2.Height - size3.Height);
+								Size formSize = form.Size;
+								workingAreaSize.Width = size.Width + (workingAreaSize.Width - formSize.Width);
+								workingAreaSize.Height = size.Height + (workingAreaSize.Height - formSize.Height);
 							}
-							rect.Width = (int)((uint)((int)BackgroundImageMagnification * size2.Width) / 100u);
-							rect.Height = (int)((uint)((int)BackgroundImageMagnification * size2.Height) / 100u);
+							rect.Width = (int)((uint)((int)BackgroundImageMagnification * workingAreaSize.Width) / 100u);
+							rect.Height = (int)((uint)((int)BackgroundImageMagnification * workingAreaSize.Height) / 100u);
 							if (rect.Width < size.Width)
 							{
 								rect.X = (size.Width - rect.Width) / 2;
@@ -418,14 +418,12 @@ namespace ValsaTia.Windows.Forms
 					{
 						rect.Location = new Point(0, 0);
 						rect.Size = size;
-						rect.Location = new Point(0, 0);
 					}
 				}
 				else
 				{
 					rect.Location = new Point(0, 0);
 					rect.Size = size;
-					rect.Location = new Point(0, 0);
 				}
 			}
 			else
@@ -468,8 +466,7 @@ namespace ValsaTia.Windows.Forms
 			{
 				if (current != null)
 				{
-					Size size5 = Bounds.Size;
-					((FileBoardListViewItem)current).ListViewSize = size5;
+					((FileBoardListViewItem)current).ListViewSize = Bounds.Size;
 				}
 			}
 		}
@@ -481,15 +478,15 @@ namespace ValsaTia.Windows.Forms
 			{
 				return;
 			}
-			Size value = ClientSize;
-			if (value.Width <= 0 || value.Height <= 0)
+			Size clientSize = ClientSize;
+			if (clientSize.Width <= 0 || clientSize.Height <= 0)
 			{
 				return;
 			}
 			Brush solidBrush = new SolidBrush(BackColor);
 			if (PlainBackgroundImage == null)
 			{
-				Image image = new Bitmap(value.Width, value.Height);
+				Image image = new Bitmap(clientSize.Width, clientSize.Height);
 				Graphics plainGraphics = Graphics.FromImage(image);
 				Rectangle plainRect = new Rectangle(0, 0, image.Width, image.Height);
 				plainGraphics.FillRectangle(solidBrush, plainRect);
@@ -505,67 +502,67 @@ namespace ValsaTia.Windows.Forms
 			}
 			int scaledWidth = (int)((double)PlainBackgroundImage.Width * BackgroundImageMagnification / 100.0);
 			int scaledHeight = (int)((double)PlainBackgroundImage.Height * BackgroundImageMagnification / 100.0);
-			Image image2;
+			Image backgroundImage;
 			if (BackgroundImageScaling != BackgroundImageScaling.SetMagnificationScaling)
 			{
-				image2 = new Bitmap(value.Width, value.Height);
+				backgroundImage = new Bitmap(clientSize.Width, clientSize.Height);
 			}
 			else
 			{
 				Size size = default(Size);
 				size.Width = scaledWidth;
 				size.Height = scaledHeight;
-				size.Width = (size.Width < value.Width) ? value.Width : size.Width;
-				size.Height = (size.Height < value.Height) ? value.Height : size.Height;
-				image2 = new Bitmap(size.Width, size.Height);
+				size.Width = (size.Width < clientSize.Width) ? clientSize.Width : size.Width;
+				size.Height = (size.Height < clientSize.Height) ? clientSize.Height : size.Height;
+				backgroundImage = new Bitmap(size.Width, size.Height);
 			}
-			Graphics graphics = Graphics.FromImage(image2);
-			Rectangle rect = new Rectangle(0, 0, image2.Width, image2.Height);
+			Graphics graphics = Graphics.FromImage(backgroundImage);
+			Rectangle rect = new Rectangle(0, 0, backgroundImage.Width, backgroundImage.Height);
 			graphics.FillRectangle(solidBrush, rect);
-			Rectangle rect2 = default(Rectangle);
+			Rectangle imageRect = default(Rectangle);
 			BackgroundImageScaling backgroundImageScaling = BackgroundImageScaling;
 			if (backgroundImageScaling != BackgroundImageScaling.FitScaling)
 			{
 				if (backgroundImageScaling == BackgroundImageScaling.StretchToFillScaling)
 				{
-					rect2 = new Rectangle(0, 0, value.Width, value.Height);
+					imageRect = new Rectangle(0, 0, clientSize.Width, clientSize.Height);
 				}
 				else
 				{
-					if (value.Width > scaledWidth)
+					if (clientSize.Width > scaledWidth)
 					{
-						rect2.X = (value.Width - scaledWidth) / 2;
+						imageRect.X = (clientSize.Width - scaledWidth) / 2;
 					}
-					if (value.Height > scaledHeight)
+					if (clientSize.Height > scaledHeight)
 					{
-						rect2.Y = (value.Height - scaledHeight) / 2;
+						imageRect.Y = (clientSize.Height - scaledHeight) / 2;
 					}
-					rect2.Width = scaledWidth;
-					rect2.Height = scaledHeight;
+					imageRect.Width = scaledWidth;
+					imageRect.Height = scaledHeight;
 				}
 			}
 			else if (!HideBlankSpace)
 			{
-				float viewAspect = (float)value.Width / (float)value.Height;
+				float viewAspect = (float)clientSize.Width / (float)clientSize.Height;
 				float imageAspect = (float)PlainBackgroundImage.Width / (float)PlainBackgroundImage.Height;
-				rect2.Location = new Point(0, 0);
-				rect2.Size = value;
+				imageRect.Location = new Point(0, 0);
+				imageRect.Size = clientSize;
 				if (viewAspect > imageAspect)
 				{
-					float scale = (float)value.Height / (float)PlainBackgroundImage.Height;
-					rect2.Width = (int)((double)PlainBackgroundImage.Width * scale);
-					rect2.X = (value.Width - rect2.Width) / 2;
+					float scale = (float)clientSize.Height / (float)PlainBackgroundImage.Height;
+					imageRect.Width = (int)((double)PlainBackgroundImage.Width * scale);
+					imageRect.X = (clientSize.Width - imageRect.Width) / 2;
 				}
 				else
 				{
-					float scale = (float)value.Width / (float)PlainBackgroundImage.Width;
-					rect2.Height = (int)((double)PlainBackgroundImage.Height * scale);
-					rect2.Y = (value.Height - rect2.Height) / 2;
+					float scale = (float)clientSize.Width / (float)PlainBackgroundImage.Width;
+					imageRect.Height = (int)((double)PlainBackgroundImage.Height * scale);
+					imageRect.Y = (clientSize.Height - imageRect.Height) / 2;
 				}
 			}
 			else
 			{
-				rect2 = new Rectangle(0, 0, value.Width, value.Height);
+				imageRect = new Rectangle(0, 0, clientSize.Width, clientSize.Height);
 			}
 			float opacity;
 			if (m_halfTransparentBackground && (base.View == System.Windows.Forms.View.List || base.View == System.Windows.Forms.View.Details))
@@ -584,12 +581,12 @@ namespace ValsaTia.Windows.Forms
 			colorMatrix.Matrix44 = 1f;
 			ImageAttributes imageAttributes = new ImageAttributes();
 			imageAttributes.SetColorMatrix(colorMatrix);
-			graphics.DrawImage(PlainBackgroundImage, rect2, 0, 0, PlainBackgroundImage.Width, PlainBackgroundImage.Height, GraphicsUnit.Pixel, imageAttributes);
+			graphics.DrawImage(PlainBackgroundImage, imageRect, 0, 0, PlainBackgroundImage.Width, PlainBackgroundImage.Height, GraphicsUnit.Pixel, imageAttributes);
 			graphics.Dispose();
 			solidBrush.Dispose();
 			imageAttributes.Dispose();
 			Image oldBackgroundImage = BackgroundImage;
-			BackgroundImage = image2;
+			BackgroundImage = backgroundImage;
 			if (oldBackgroundImage != null)
 			{
 				oldBackgroundImage.Dispose();
@@ -606,14 +603,13 @@ namespace ValsaTia.Windows.Forms
 		protected void ResetTileSize()
 		{
 			Size tileSize = TileSize;
-			int num = (IconSize + 8 < 54) ? 54 : (IconSize + 8);
+			int minHeight = (IconSize + 8 < 54) ? 54 : (IconSize + 8);
 			Font font = ItemFont;
-			double fontHeight = (float)font.Height;
+			double fontHeight = font.Height;
 			double lineHeight = (font.Size + fontHeight) * 3.0;
 			float textHeight = (float)((float)(font.Size + lineHeight) * 4.0 / 5.0);
-			float minHeight = num;
 			float height = (textHeight < minHeight) ? minHeight : textHeight;
-			int num2 = (int)(double)height;
+			int tileHeight = (int)height;
 			int extra;
 			if (IconSize < 50)
 			{
@@ -636,17 +632,16 @@ namespace ValsaTia.Windows.Forms
 				extra = 350;
 			}
 			int width = IconSize + extra;
-			Size size = new Size(width, num2);
+			Size size = new Size(width, tileHeight);
 			if (!tileSize.Equals(size))
 			{
 				int clientHeight = ClientSize.Height;
-				TileSize = new Size(width, num2);
+				TileSize = new Size(width, tileHeight);
 				if (base.View == System.Windows.Forms.View.Tile)
 				{
 					AutoArrange = !AutoArrange;
 					AutoArrange = !AutoArrange;
-					Size clientSize2 = ClientSize;
-					if (clientHeight > clientSize2.Height)
+					if (clientHeight > ClientSize.Height)
 					{
 						Scrollable = false;
 						Scrollable = true;
@@ -705,11 +700,11 @@ namespace ValsaTia.Windows.Forms
 			}
 			set
 			{
-				uint num = Math.Max(10u, value);
-				num = Math.Min(1000u, num);
-				if (m_backgroundImageMagnification != num)
+				uint magnification = Math.Max(10u, value);
+				magnification = Math.Min(1000u, magnification);
+				if (m_backgroundImageMagnification != magnification)
 				{
-					m_backgroundImageMagnification = num;
+					m_backgroundImageMagnification = magnification;
 					BeginUpdate();
 					AdjustBounds();
 					SizeBackgroundToFit();
@@ -726,11 +721,11 @@ namespace ValsaTia.Windows.Forms
 			}
 			set
 			{
-				uint num = Math.Max(0u, value);
-				num = Math.Min(100u, num);
-				if (m_backgroundImageOpacity != num)
+				uint opacity = Math.Max(0u, value);
+				opacity = Math.Min(100u, opacity);
+				if (m_backgroundImageOpacity != opacity)
 				{
-					m_backgroundImageOpacity = num;
+					m_backgroundImageOpacity = opacity;
 					BeginUpdate();
 					SizeBackgroundToFit();
 					EndUpdate();
@@ -792,21 +787,19 @@ namespace ValsaTia.Windows.Forms
 		{
 			get
 			{
-				Size imageSize = LargeImageList.ImageSize;
-				return imageSize.Width;
+				return LargeImageList.ImageSize.Width;
 			}
 			set
 			{
-				int num = Math.Max(16, value);
-				num = Math.Min(256, num);
-				Size size = new Size(num, num);
-				Size imageSize = LargeImageList.ImageSize;
-				if (!imageSize.Equals(size))
+				int iconSize = Math.Max(16, value);
+				iconSize = Math.Min(256, iconSize);
+				Size size = new Size(iconSize, iconSize);
+				if (!LargeImageList.ImageSize.Equals(size))
 				{
-					LargeImageList.ImageSize = new Size(num, num);
+					LargeImageList.ImageSize = new Size(iconSize, iconSize);
 					foreach (FileBoardListViewItem fileBoardListViewItem in Items)
 					{
-						fileBoardListViewItem.IconSize = new Size(num, num);
+						fileBoardListViewItem.IconSize = new Size(iconSize, iconSize);
 					}
 					ResetImageList();
 					ResetTileSize();
@@ -854,17 +847,17 @@ namespace ValsaTia.Windows.Forms
 				if (!font.Equals(m_itemFont))
 				{
 					m_itemFont = font;
-					double num;
+					double smallIconHeight;
 					if (font.Size <= 9f)
 					{
-						num = 16.0;
+						smallIconHeight = 16.0;
 					}
 					else
 					{
-						num = font.Size * 2.0;
+						smallIconHeight = font.Size * 2.0;
 					}
 					Size imageSize = SmallImageList.ImageSize;
-					SmallImageList.ImageSize = new Size(imageSize.Width, (int)num);
+					SmallImageList.ImageSize = new Size(imageSize.Width, (int)smallIconHeight);
 					ResetImageList();
 					ResetTileSize();
 					ResetFontOfItems();
@@ -947,18 +940,17 @@ namespace ValsaTia.Windows.Forms
 			get
 			{
 				int count = Columns.Count;
-				ColumnAttributes[] array = new ColumnAttributes[count];
+				ColumnAttributes[] attributes = new ColumnAttributes[count];
 				for (int i = 0; i < count; i++)
 				{
-					ColumnAttributes value = new ColumnAttributes(Columns[i].DisplayIndex, Columns[i].Width);
-					array[i] = value;
+					attributes[i] = new ColumnAttributes(Columns[i].DisplayIndex, Columns[i].Width);
 				}
-				return array;
+				return attributes;
 			}
 			set
 			{
-				int num = Math.Min(value.Length, Columns.Count);
-				for (int i = 0; i < num; i++)
+				int count = Math.Min(value.Length, Columns.Count);
+				for (int i = 0; i < count; i++)
 				{
 					Columns[i].DisplayIndex = value[i].DisplayIndex;
 					Columns[i].Width = value[i].Width;
@@ -1240,9 +1232,7 @@ namespace ValsaTia.Windows.Forms
 				Size size = Size;
 				Size parentSize = parent.Size;
 				point.X = Math.Min(point.X, size.Width - parentSize.Width);
-				Size size2 = Size;
-				Size parentSize2 = parent.Size;
-				point.Y = Math.Min(point.Y, size2.Height - parentSize2.Height);
+				point.Y = Math.Min(point.Y, size.Height - parentSize.Height);
 				((Panel)parent).AutoScrollPosition = point;
 			}
 		}
@@ -1260,26 +1250,24 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			DataObject dataObject = new DataObject();
-			ValueType value = MouseDownPosition;
-			dataObject.SetData(FileBoardListViewDraggedPosition, value);
-			int num = 0;
+			dataObject.SetData(FileBoardListViewDraggedPosition, MouseDownPosition);
+			int count = 0;
 			StringCollection stringCollection = new StringCollection();
-			Point[] array = new Point[SelectedItems.Count];
+			Point[] positions = new Point[SelectedItems.Count];
 			foreach (FileBoardListViewItem fileBoardListViewItem in SelectedItems)
 			{
 				if (fileBoardListViewItem.Exists || fileBoardListViewItem.IsAvailableVolume)
 				{
 					stringCollection.Add(fileBoardListViewItem.Path);
-					Point iconViewPosition = fileBoardListViewItem.IconViewPosition;
-					array[num] = iconViewPosition;
-					num++;
+					positions[count] = fileBoardListViewItem.IconViewPosition;
+					count++;
 				}
 			}
 			if (stringCollection.Count != 0)
 			{
 				dataObject.SetFileDropList(stringCollection);
 			}
-			dataObject.SetData(FileBoardListViewDraggedItemPositions, array);
+			dataObject.SetData(FileBoardListViewDraggedItemPositions, positions);
 			IsDragging = true;
 			DoDragDrop(dataObject, DragDropEffects.Copy);
 			IsDragging = false;
@@ -1331,29 +1319,29 @@ namespace ValsaTia.Windows.Forms
 				Point draggedPosition = (Point)drgevent.Data.GetData(FileBoardListViewDraggedPosition);
 				Point dropPosition = PointToClient(new Point(drgevent.X, drgevent.Y));
 				Point vector = new Point(dropPosition.X - draggedPosition.X, dropPosition.Y - draggedPosition.Y);
-				FileBoardListViewItem[] array = new FileBoardListViewItem[SelectedItems.Count];
-				SelectedItems.CopyTo(array, 0);
-				MoveItems(array, vector);
+				FileBoardListViewItem[] items = new FileBoardListViewItem[SelectedItems.Count];
+				SelectedItems.CopyTo(items, 0);
+				MoveItems(items, vector);
 			}
 			else
 			{
 				StringCollection stringCollection = FileDropList(drgevent.Data);
 				if (stringCollection != null && stringCollection.Count != 0)
 				{
-					string[] array2 = new string[stringCollection.Count];
-					stringCollection.CopyTo(array2, 0);
-					Point[] array3 = null;
+					string[] files = new string[stringCollection.Count];
+					stringCollection.CopyTo(files, 0);
+					Point[] positions = null;
 					if (base.View == System.Windows.Forms.View.LargeIcon)
 					{
-						array3 = (Point[])drgevent.Data.GetData(FileBoardListViewDraggedItemPositions);
+						positions = (Point[])drgevent.Data.GetData(FileBoardListViewDraggedItemPositions);
 					}
-					if (array3 == null)
+					if (positions == null)
 					{
-						AddFiles(array2, false);
+						AddFiles(files, false);
 					}
 					else
 					{
-						AddFiles(array2, array3, false);
+						AddFiles(files, positions, false);
 					}
 				}
 			}
@@ -1378,7 +1366,7 @@ namespace ValsaTia.Windows.Forms
 			base.OnBeforeLabelEdit(e);
 			if (fileBoardListViewItem.IsReadyToEdit)
 			{
-				new System.Threading.Timer(new System.Threading.TimerCallback(BeginEditItem), fileBoardListViewItem, 0, -1);
+				new System.Threading.Timer(new System.Threading.TimerCallback(BeginEditItem), fileBoardListViewItem, 0, System.Threading.Timeout.Infinite);
 			}
 		}
 
@@ -1400,12 +1388,11 @@ namespace ValsaTia.Windows.Forms
 
 		protected void OnItemTextChangedInternally(object sender, TextChangedEventArgs e)
 		{
-			ArrayList array = new ArrayList(1);
+			ArrayList actionItems = new ArrayList(1);
 			ValsaTia.FileBoard.ActionItemInfo item = new ValsaTia.FileBoard.ActionItemInfo(((FileBoardListViewItem)sender).Path, ((FileBoardListViewItem)sender).ID, e.OldValue, Point.Empty);
-			array.Add(item);
-			ItemEventArgs e2 = new ItemEventArgs(((FileBoardListViewItem)sender).Index);
-			raise_ItemPropertyChanged(this, e2);
-			ValsaTia.FileBoard.ActionInfo info = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Rename, array);
+			actionItems.Add(item);
+			raise_ItemPropertyChanged(this, new ItemEventArgs(((FileBoardListViewItem)sender).Index));
+			ValsaTia.FileBoard.ActionInfo info = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Rename, actionItems);
 			if (!m_undoing && !m_redoing)
 			{
 				ActionCollection.SaveAction(info);
@@ -1496,23 +1483,18 @@ namespace ValsaTia.Windows.Forms
 					contextMenu.MenuItems.Add(separator);
 				}
 				int count = DefaultAdditionalContextMenu.MenuItems.Count;
-				MenuItem[] array = new MenuItem[count];
+				MenuItem[] menuItems = new MenuItem[count];
 				for (int i = 0; i < count; i++)
 				{
-					array[i] = DefaultAdditionalContextMenu.MenuItems[i].CloneMenu();
+					menuItems[i] = DefaultAdditionalContextMenu.MenuItems[i].CloneMenu();
 				}
-				contextMenu.MenuItems.AddRange(array);
+				contextMenu.MenuItems.AddRange(menuItems);
 			}
-			ContextMenu result;
 			if (contextMenu.MenuItems.Count == 0)
 			{
-				result = null;
+				return null;
 			}
-			else
-			{
-				result = contextMenu;
-			}
-			return result;
+			return contextMenu;
 		}
 
 		protected void PrepareContextMenuForFocusedFile()
