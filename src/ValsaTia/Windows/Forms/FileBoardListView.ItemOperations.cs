@@ -51,8 +51,7 @@ namespace ValsaTia.Windows.Forms
 				fileBoardListViewItem.RefreshIcon();
 				fileBoardListViewItem.Position = (Point)positions.GetValue(i);
 				fileBoardListViewItem.TextChangedInternally += OnItemTextChangedInternally;
-				ItemEventArgs itemEventArgs = new ItemEventArgs(fileBoardListViewItem.Index);
-				raise_ItemAdded(this, itemEventArgs);
+				raise_ItemAdded(this, new ItemEventArgs(fileBoardListViewItem.Index));
 				ValsaTia.FileBoard.ActionItemInfo item = new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem.Path, fileBoardListViewItem.ID, null, Point.Empty);
 				actionItems.Add(item);
 			}
@@ -94,9 +93,7 @@ namespace ValsaTia.Windows.Forms
 			Point clientMouseLocation;
 			if (atCenter)
 			{
-				Size size = this.Size;
-				Size size2 = this.Size;
-				clientMouseLocation = new Point(size2.Width / 2, size.Height / 2);
+				clientMouseLocation = new Point(this.Size.Width / 2, this.Size.Height / 2);
 			}
 			else
 			{
@@ -113,7 +110,7 @@ namespace ValsaTia.Windows.Forms
 			point = (Point)positions.GetValue(0);
 			topLeft = point;
 			bottomRight = point;
-			FileBoardListViewItem fileBoardListViewItem = null;
+			FileBoardListViewItem firstDuplicateItem = null;
 			for (int i = 0; i < count; i++)
 			{
 				string text = (string)filePaths.GetValue(i);
@@ -129,9 +126,9 @@ namespace ValsaTia.Windows.Forms
 				if (existingItem != null)
 				{
 					duplicatePaths.Add(text);
-					if (fileBoardListViewItem == null)
+					if (firstDuplicateItem == null)
 					{
-						fileBoardListViewItem = existingItem;
+						firstDuplicateItem = existingItem;
 					}
 					continue;
 				}
@@ -157,65 +154,65 @@ namespace ValsaTia.Windows.Forms
 			}
 			center.X = (bottomRight.X + topLeft.X) / 2;
 			center.Y = (bottomRight.Y + topLeft.Y) / 2;
-			int num4 = clientMouseLocation.X - center.X;
-			if (topLeft.X + num4 < 0)
+			int shiftX = clientMouseLocation.X - center.X;
+			if (topLeft.X + shiftX < 0)
 			{
 				clientMouseLocation.X = center.X - topLeft.X;
 			}
-			int num5 = clientMouseLocation.Y - center.Y;
-			if (topLeft.Y + num5 < 0)
+			int shiftY = clientMouseLocation.Y - center.Y;
+			if (topLeft.Y + shiftY < 0)
 			{
 				clientMouseLocation.Y = center.Y - topLeft.Y;
 			}
 			Size clientSize = this.ClientSize;
-			Size size3 = default(Size);
-			size3.Width = bottomRight.X - topLeft.X;
-			size3.Height = bottomRight.Y - topLeft.Y;
-			if (size3.Width > clientSize.Width)
+			Size spread = default(Size);
+			spread.Width = bottomRight.X - topLeft.X;
+			spread.Height = bottomRight.Y - topLeft.Y;
+			if (spread.Width > clientSize.Width)
 			{
 				clientMouseLocation.X = clientSize.Width / 2;
 			}
 			else if (clientMouseLocation.X - center.X + bottomRight.X > clientSize.Width)
 			{
-				int num6 = clientMouseLocation.X - clientMouseLocation.X - bottomRight.X + clientSize.Width;
-				clientMouseLocation.X = center.X + num6;
+				int roomRight = clientMouseLocation.X - clientMouseLocation.X - bottomRight.X + clientSize.Width;
+				clientMouseLocation.X = center.X + roomRight;
 			}
-			if (size3.Height > clientSize.Height)
+			if (spread.Height > clientSize.Height)
 			{
 				clientMouseLocation.Y = clientSize.Height / 2;
 			}
 			else if (clientMouseLocation.Y - center.Y + bottomRight.Y > clientSize.Height)
 			{
-				int num7 = clientMouseLocation.Y - clientMouseLocation.Y - bottomRight.Y + clientSize.Height;
-				clientMouseLocation.Y = center.Y + num7;
+				int roomBelow = clientMouseLocation.Y - clientMouseLocation.Y - bottomRight.Y + clientSize.Height;
+				clientMouseLocation.Y = center.Y + roomBelow;
 			}
 			for (int j = 0; j < newPositions.Count; j++)
 			{
-				Point point2 = (Point)newPositions[j];
-				int num9 = point2.X - center.X;
-				point2.X = clientMouseLocation.X + num9;
-				int num10 = point2.Y - center.Y;
-				point2.Y = clientMouseLocation.Y + num10;
-				point2.X -= IconSize / 2;
-				point2.Y -= IconSize / 2;
-				point2.X = (point2.X > IconSize / -2) ? point2.X : (IconSize / -2);
-				point2.X = (point2.X < clientSize.Width - IconSize / 2) ? point2.X : (clientSize.Width - IconSize / 2);
-				point2.Y = (point2.Y > IconSize / -2) ? point2.Y : (IconSize / -2);
-				point2.Y = (point2.Y < clientSize.Height - IconSize / 2) ? point2.Y : (clientSize.Height - IconSize / 2);
-				newPositions[j] = point2;
+				Point position = (Point)newPositions[j];
+				int fromCenterX = position.X - center.X;
+				position.X = clientMouseLocation.X + fromCenterX;
+				int fromCenterY = position.Y - center.Y;
+				position.Y = clientMouseLocation.Y + fromCenterY;
+				position.X -= IconSize / 2;
+				position.Y -= IconSize / 2;
+				position.X = (position.X > IconSize / -2) ? position.X : (IconSize / -2);
+				position.X = (position.X < clientSize.Width - IconSize / 2) ? position.X : (clientSize.Width - IconSize / 2);
+				position.Y = (position.Y > IconSize / -2) ? position.Y : (IconSize / -2);
+				position.Y = (position.Y < clientSize.Height - IconSize / 2) ? position.Y : (clientSize.Height - IconSize / 2);
+				newPositions[j] = position;
 			}
 			if (newPaths.Count != 0)
 			{
-				Point[] array = new Point[newPaths.Count];
-				string[] array2 = new string[newPaths.Count];
-				newPaths.CopyTo(array2, 0);
-				newPositions.CopyTo(array, 0);
-				AddFiles(array2, array);
+				Point[] positionArray = new Point[newPaths.Count];
+				string[] pathArray = new string[newPaths.Count];
+				newPaths.CopyTo(pathArray, 0);
+				newPositions.CopyTo(positionArray, 0);
+				AddFiles(pathArray, positionArray);
 			}
 			if (duplicatePaths.Count != 0)
 			{
-				string text2 = ((duplicatePaths.Count != 1) ? "いくつかのファイルは既に存在します。\n\n同じファイルを複数登録することはできません。" : ((fileBoardListViewItem == null) ? string.Format("'{0}' は既に存在します。\n\n同じファイルを複数登録することはできません。", System.IO.Path.GetFileName((string)duplicatePaths[0])) : string.Format("'{0}' は既に存在します。\n\n同じファイルを複数登録することはできません。", fileBoardListViewItem.Text)));
-				MessageBox.Show(text2, "追加", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+				string message = ((duplicatePaths.Count != 1) ? "いくつかのファイルは既に存在します。\n\n同じファイルを複数登録することはできません。" : ((firstDuplicateItem == null) ? string.Format("'{0}' は既に存在します。\n\n同じファイルを複数登録することはできません。", System.IO.Path.GetFileName((string)duplicatePaths[0])) : string.Format("'{0}' は既に存在します。\n\n同じファイルを複数登録することはできません。", firstDuplicateItem.Text)));
+				MessageBox.Show(message, "追加", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 			}
 		}
 
@@ -225,23 +222,23 @@ namespace ValsaTia.Windows.Forms
 			{
 				return;
 			}
-			int num2 = filePaths.Length;
-			int num3 = Math.Min(this.ClientSize.Width, this.ClientSize.Height) / 3;
-			Point[] array = new Point[num2];
-			int num4 = 0;
-			if (0 < num2)
+			int count = filePaths.Length;
+			int spread = Math.Min(this.ClientSize.Width, this.ClientSize.Height) / 3;
+			Point[] positions = new Point[count];
+			int i = 0;
+			if (0 < count)
 			{
-				int num5 = 0;
-				int num6 = num3 / num2;
+				int offset = 0;
+				int step = spread / count;
 				do
 				{
-					array[num4] = new Point(num5, num5);
-					num4++;
-					num5 += num6;
+					positions[i] = new Point(offset, offset);
+					i++;
+					offset += step;
 				}
-				while (num4 < num2);
+				while (i < count);
 			}
-			AddFiles(filePaths, array, atCenter);
+			AddFiles(filePaths, positions, atCenter);
 		}
 
 		// Mono の ListView は表示順の表で項目を描き、クリックを判定する。詳細表示を経由させて表を項目の順に作り直させる
@@ -269,34 +266,33 @@ namespace ValsaTia.Windows.Forms
 			{
 				return;
 			}
-			ArrayList arrayList = new ArrayList(items.Length);
+			ArrayList actionItems = new ArrayList(items.Length);
 			// Mono の ListView は項目を削除しても表示順の表を作り直さず、後の Position の設定で例外になる
 			RebuildMonoDisplayOrder();
 			foreach (FileBoardListViewItem fileBoardListViewItem in items)
 			{
 				Point position = fileBoardListViewItem.Position;
 				ValsaTia.FileBoard.ActionItemInfo item = new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem.Path, uint.MaxValue, null, position);
-				arrayList.Add(item);
+				actionItems.Add(item);
 				fileBoardListViewItem.TextChangedInternally -= OnItemTextChangedInternally;
-				ItemEventArgs itemEventArgs = new ItemEventArgs(fileBoardListViewItem.Index);
-				raise_ItemRemoving(this, itemEventArgs);
+				raise_ItemRemoving(this, new ItemEventArgs(fileBoardListViewItem.Index));
 				Items.Remove(fileBoardListViewItem);
 			}
 			raise_ItemsFinishedRemoving(this, new EventArgs());
-			if (arrayList.Count != 0)
+			if (actionItems.Count != 0)
 			{
-				ValsaTia.FileBoard.ActionInfo value = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Delete, arrayList);
+				ValsaTia.FileBoard.ActionInfo actionInfo = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Delete, actionItems);
 				if (!m_undoing && !m_redoing)
 				{
-					ActionCollection.SaveAction(value);
+					ActionCollection.SaveAction(actionInfo);
 				}
 				else if (m_undoing)
 				{
-					ActionCollection.SaveActionAfterUndoing(value);
+					ActionCollection.SaveActionAfterUndoing(actionInfo);
 				}
 				else
 				{
-					ActionCollection.SaveActionAfterRedoing(value);
+					ActionCollection.SaveActionAfterRedoing(actionInfo);
 				}
 			}
 		}
@@ -310,17 +306,17 @@ namespace ValsaTia.Windows.Forms
 			DeselectAll();
 			Size iconSize = new Size(IconSize, IconSize);
 			Size clientSize = this.ClientSize;
-			ArrayList arrayList = new ArrayList(items.Length);
+			ArrayList actionItems = new ArrayList(items.Length);
 			Point point = default(Point);
-			IEnumerator enumerator = items.GetEnumerator();
-			IEnumerator enumerator2 = positions.GetEnumerator();
-			while (enumerator.MoveNext())
+			IEnumerator itemEnumerator = items.GetEnumerator();
+			IEnumerator positionEnumerator = positions.GetEnumerator();
+			while (itemEnumerator.MoveNext())
 			{
-				enumerator2.MoveNext();
-				FileBoardListViewItem fileBoardListViewItem = (FileBoardListViewItem)enumerator.Current;
+				positionEnumerator.MoveNext();
+				FileBoardListViewItem fileBoardListViewItem = (FileBoardListViewItem)itemEnumerator.Current;
 				ValsaTia.FileBoard.ActionItemInfo item = ((base.View != System.Windows.Forms.View.LargeIcon) ? new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem.Path, fileBoardListViewItem.ID, null, fileBoardListViewItem.IconViewPosition) : new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem.Path, fileBoardListViewItem.ID, null, fileBoardListViewItem.Position));
-				arrayList.Add(item);
-				point = (Point)enumerator2.Current;
+				actionItems.Add(item);
+				point = (Point)positionEnumerator.Current;
 				point.X = (point.X > iconSize.Width / -2) ? point.X : (iconSize.Width / -2);
 				point.X = (point.X < clientSize.Width - iconSize.Width / 2) ? point.X : (clientSize.Width - iconSize.Width / 2);
 				point.Y = (point.Y > iconSize.Height / -2) ? point.Y : (iconSize.Height / -2);
@@ -334,25 +330,24 @@ namespace ValsaTia.Windows.Forms
 					fileBoardListViewItem.IconViewPosition = point;
 				}
 				fileBoardListViewItem.Selected = true;
-				ItemEventArgs itemEventArgs = new ItemEventArgs(fileBoardListViewItem.Index);
-				raise_ItemPropertyChanged(this, itemEventArgs);
+				raise_ItemPropertyChanged(this, new ItemEventArgs(fileBoardListViewItem.Index));
 			}
-			if (arrayList.Count == 0)
+			if (actionItems.Count == 0)
 			{
 				return;
 			}
-			ValsaTia.FileBoard.ActionInfo value = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Move, arrayList);
+			ValsaTia.FileBoard.ActionInfo actionInfo = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Move, actionItems);
 			if (!m_undoing && !m_redoing)
 			{
-				ActionCollection.SaveAction(value);
+				ActionCollection.SaveAction(actionInfo);
 			}
 			else if (m_undoing)
 			{
-				ActionCollection.SaveActionAfterUndoing(value);
+				ActionCollection.SaveActionAfterUndoing(actionInfo);
 			}
 			else
 			{
-				ActionCollection.SaveActionAfterRedoing(value);
+				ActionCollection.SaveActionAfterRedoing(actionInfo);
 			}
 		}
 
@@ -360,18 +355,18 @@ namespace ValsaTia.Windows.Forms
 		{
 			if (items.Length != 0)
 			{
-				ArrayList arrayList = new ArrayList(items.Length);
+				ArrayList positions = new ArrayList(items.Length);
 				Point position = default(Point);
 				foreach (FileBoardListViewItem fileBoardListViewItem in items)
 				{
 					position = fileBoardListViewItem.Position;
 					position.X += vector.X;
 					position.Y += vector.Y;
-					arrayList.Add(position);
+					positions.Add(position);
 				}
-				ValueType[] array = new ValueType[arrayList.Count];
-				arrayList.CopyTo(array);
-				MoveItems(items, array);
+				ValueType[] positionArray = new ValueType[positions.Count];
+				positions.CopyTo(positionArray);
+				MoveItems(items, positionArray);
 			}
 		}
 
@@ -382,13 +377,13 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			DeselectAll();
-			IEnumerator enumerator = items.GetEnumerator();
-			IEnumerator enumerator2 = newNames.GetEnumerator();
-			while (enumerator.MoveNext())
+			IEnumerator itemEnumerator = items.GetEnumerator();
+			IEnumerator nameEnumerator = newNames.GetEnumerator();
+			while (itemEnumerator.MoveNext())
 			{
-				enumerator2.MoveNext();
-				((FileBoardListViewItem)enumerator.Current).SetFileName((string)enumerator2.Current);
-				((FileBoardListViewItem)enumerator.Current).Selected = true;
+				nameEnumerator.MoveNext();
+				((FileBoardListViewItem)itemEnumerator.Current).SetFileName((string)nameEnumerator.Current);
+				((FileBoardListViewItem)itemEnumerator.Current).Selected = true;
 			}
 		}
 
@@ -403,16 +398,15 @@ namespace ValsaTia.Windows.Forms
 				foreach (ValsaTia.FileBoard.ActionItemInfo actionItem in info.ActionItems)
 				{
 					filePaths.Add(actionItem.FilePath);
-					Point filePosition = actionItem.FilePosition;
-					positions.Add(filePosition);
+					positions.Add(actionItem.FilePosition);
 				}
 				if (filePaths.Count != 0)
 				{
-					string[] array3 = new string[filePaths.Count];
-					ValueType[] array4 = new ValueType[positions.Count];
-					filePaths.CopyTo(array3);
-					positions.CopyTo(array4);
-					AddFiles(array3, array4);
+					string[] pathArray = new string[filePaths.Count];
+					ValueType[] positionArray = new ValueType[positions.Count];
+					filePaths.CopyTo(pathArray);
+					positions.CopyTo(positionArray);
+					AddFiles(pathArray, positionArray);
 				}
 				break;
 			}
@@ -429,9 +423,9 @@ namespace ValsaTia.Windows.Forms
 				}
 				if (items.Count != 0)
 				{
-					FileBoardListViewItem[] array2 = new FileBoardListViewItem[items.Count];
-					items.CopyTo(array2);
-					RemoveItems(array2);
+					FileBoardListViewItem[] itemArray = new FileBoardListViewItem[items.Count];
+					items.CopyTo(itemArray);
+					RemoveItems(itemArray);
 				}
 				break;
 			}
@@ -445,17 +439,16 @@ namespace ValsaTia.Windows.Forms
 					if (found != null)
 					{
 						items.Add(found);
-						Point filePosition = actionItem.FilePosition;
-						positions.Add(filePosition);
+						positions.Add(actionItem.FilePosition);
 					}
 				}
 				if (items.Count != 0)
 				{
-					FileBoardListViewItem[] array = new FileBoardListViewItem[items.Count];
-					ValueType[] array2 = new ValueType[positions.Count];
-					items.CopyTo(array);
-					positions.CopyTo(array2);
-					MoveItems(array, array2);
+					FileBoardListViewItem[] itemArray = new FileBoardListViewItem[items.Count];
+					ValueType[] positionArray = new ValueType[positions.Count];
+					items.CopyTo(itemArray);
+					positions.CopyTo(positionArray);
+					MoveItems(itemArray, positionArray);
 				}
 				break;
 			}
@@ -474,11 +467,11 @@ namespace ValsaTia.Windows.Forms
 				}
 				if (items.Count != 0)
 				{
-					FileBoardListViewItem[] array = new FileBoardListViewItem[items.Count];
-					string[] array2 = new string[newNames.Count];
-					items.CopyTo(array);
-					newNames.CopyTo(array2);
-					RenameItems(array, array2);
+					FileBoardListViewItem[] itemArray = new FileBoardListViewItem[items.Count];
+					string[] nameArray = new string[newNames.Count];
+					items.CopyTo(itemArray);
+					newNames.CopyTo(nameArray);
+					RenameItems(itemArray, nameArray);
 				}
 				break;
 			}
@@ -527,17 +520,17 @@ namespace ValsaTia.Windows.Forms
 			{
 				return;
 			}
-			FileBoardListViewItem[] array = new FileBoardListViewItem[SelectedItems.Count];
-			SelectedItems.CopyTo(array, 0);
-			int num = array.Length;
-			if (num == 0)
+			FileBoardListViewItem[] items = new FileBoardListViewItem[SelectedItems.Count];
+			SelectedItems.CopyTo(items, 0);
+			int count = items.Length;
+			if (count == 0)
 			{
 				return;
 			}
-			string text = ((num != 1) ? string.Format("これらの {0} 個の項目をボードから取り除いてもよろしいですか?", num) : string.Format("'{0}' をボードから取り除いてもよろしいですか?", ((FileBoardListViewItem)array.GetValue(0)).Text));
-			if (MessageBox.Show(text, "取り除きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
+			string message = ((count != 1) ? string.Format("これらの {0} 個の項目をボードから取り除いてもよろしいですか?", count) : string.Format("'{0}' をボードから取り除いてもよろしいですか?", items[0].Text));
+			if (MessageBox.Show(message, "取り除きの確認", MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.No)
 			{
-				RemoveItems(array);
+				RemoveItems(items);
 			}
 		}
 
@@ -563,17 +556,16 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			DataObject dataObject = new DataObject();
-			int num = 0;
+			int count = 0;
 			StringCollection stringCollection = new StringCollection();
-			Point[] array = new Point[SelectedItems.Count];
+			Point[] positions = new Point[SelectedItems.Count];
 			foreach (FileBoardListViewItem fileBoardListViewItem in SelectedItems)
 			{
 				if (fileBoardListViewItem.Exists || fileBoardListViewItem.IsAvailableVolume)
 				{
 					stringCollection.Add(fileBoardListViewItem.Path);
-					Point position = fileBoardListViewItem.IconViewPosition;
-					array[num] = position;
-					num++;
+					positions[count] = fileBoardListViewItem.IconViewPosition;
+					count++;
 				}
 			}
 			if (stringCollection.Count == 0)
@@ -581,7 +573,7 @@ namespace ValsaTia.Windows.Forms
 				return;
 			}
 			dataObject.SetFileDropList(stringCollection);
-			dataObject.SetData(FileBoardListViewDraggedItemPositions, array);
+			dataObject.SetData(FileBoardListViewDraggedItemPositions, positions);
 			Clipboard.SetDataObject(dataObject);
 		}
 
@@ -592,24 +584,24 @@ namespace ValsaTia.Windows.Forms
 			{
 				return;
 			}
-			string[] array = new string[fileDropList.Count];
-			fileDropList.CopyTo(array, 0);
-			if (array.Length == 0)
+			string[] files = new string[fileDropList.Count];
+			fileDropList.CopyTo(files, 0);
+			if (files.Length == 0)
 			{
 				return;
 			}
-			Point[] array2 = null;
+			Point[] positions = null;
 			if (base.View == System.Windows.Forms.View.LargeIcon)
 			{
-				array2 = (Point[])Clipboard.GetData(FileBoardListViewDraggedItemPositions);
+				positions = (Point[])Clipboard.GetData(FileBoardListViewDraggedItemPositions);
 			}
-			if (array2 == null)
+			if (positions == null)
 			{
-				AddFiles(array, true);
+				AddFiles(files, true);
 			}
 			else
 			{
-				AddFiles(array, array2, true);
+				AddFiles(files, positions, true);
 			}
 		}
 
@@ -743,9 +735,8 @@ namespace ValsaTia.Windows.Forms
 					focusedItem.Focused = true;
 				}
 				size = new Size(IconSize, IconSize);
-				Size size2 = SystemInformation.IconSize;
-				int num5 = size.Width - size2.Width;
-				size.Width = SystemInformation.IconHorizontalSpacing + num5;
+				int extraWidth = size.Width - SystemInformation.IconSize.Width;
+				size.Width = SystemInformation.IconHorizontalSpacing + extraWidth;
 				size.Height = labelHeight + size.Height + 4;
 				size.Width += 2;
 				size.Height += 2;
@@ -757,7 +748,7 @@ namespace ValsaTia.Windows.Forms
 			int rows = clientRectangle.Size.Height / size.Height;
 			int columns = clientRectangle.Size.Width / size.Width;
 			Size gridSize = default(Size);
-			if ((uint)((int)IconCleaningUpGridSize - 1) <= 2u)
+			if (IconCleaningUpGridSize >= IconCleaningUpGridSize.SmallGridSize && IconCleaningUpGridSize <= IconCleaningUpGridSize.LargeGridSize)
 			{
 				gridSize = size;
 			}
@@ -803,20 +794,20 @@ namespace ValsaTia.Windows.Forms
 				}
 				((ArrayList)buckets.GetValue(row, column)).Add(fileBoardListViewItem);
 			}
-			ArrayList arrayList = new ArrayList(Items.Count);
+			ArrayList actionItems = new ArrayList(Items.Count);
 			for (int row = 0; row < rows; row++)
 			{
 				for (int column = 0; column < columns; column++)
 				{
 					Point point = default(Point);
-					foreach (FileBoardListViewItem fileBoardListViewItem2 in (ArrayList)buckets.GetValue(row, column))
+					foreach (FileBoardListViewItem fileBoardListViewItem in (ArrayList)buckets.GetValue(row, column))
 					{
 						if (autoGrid)
 						{
-							double num25 = (double)gridSize.Width * column;
-							point.X = (int)(gridSize.Width * 0.5 + num25);
-							double num26 = (double)gridSize.Height * row;
-							point.Y = (int)((gridSize.Height + (-4 - labelHeight)) * 0.5 + num26);
+							double columnLeft = (double)gridSize.Width * column;
+							point.X = (int)(gridSize.Width * 0.5 + columnLeft);
+							double rowTop = (double)gridSize.Height * row;
+							point.Y = (int)((gridSize.Height + (-4 - labelHeight)) * 0.5 + rowTop);
 						}
 						else
 						{
@@ -825,22 +816,20 @@ namespace ValsaTia.Windows.Forms
 						}
 						point.X -= IconSize / 2;
 						point.Y -= IconSize / 2;
-						Point position2 = fileBoardListViewItem2.Position;
-						fileBoardListViewItem2.Position = point;
-						Point position3 = fileBoardListViewItem2.Position;
-						if (position2 != position3)
+						Point oldPosition = fileBoardListViewItem.Position;
+						fileBoardListViewItem.Position = point;
+						if (oldPosition != fileBoardListViewItem.Position)
 						{
-							ValsaTia.FileBoard.ActionItemInfo item = new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem2.Path, fileBoardListViewItem2.ID, null, position2);
-							arrayList.Add(item);
-							ItemEventArgs itemEventArgs = new ItemEventArgs(fileBoardListViewItem2.Index);
-							raise_ItemPropertyChanged(this, itemEventArgs);
+							ValsaTia.FileBoard.ActionItemInfo item = new ValsaTia.FileBoard.ActionItemInfo(fileBoardListViewItem.Path, fileBoardListViewItem.ID, null, oldPosition);
+							actionItems.Add(item);
+							raise_ItemPropertyChanged(this, new ItemEventArgs(fileBoardListViewItem.Index));
 						}
 					}
 				}
 			}
-			if (arrayList.Count != 0)
+			if (actionItems.Count != 0)
 			{
-				ValsaTia.FileBoard.ActionInfo info = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Move, arrayList);
+				ValsaTia.FileBoard.ActionInfo info = new ValsaTia.FileBoard.ActionInfo(ValsaTia.FileBoard.ActionType.Move, actionItems);
 				if (!m_undoing && !m_redoing)
 				{
 					ActionCollection.SaveAction(info);
@@ -913,7 +902,7 @@ namespace ValsaTia.Windows.Forms
 		{
 			PrepareContextMenuForFocusedFile();
 			MenuStrip menuStrip = new MenuStrip();
-			ToolStripItem value;
+			ToolStripItem menuItem;
 			if (FileContextMenu == null)
 			{
 				FileBoardListViewItem fileBoardListViewItem = (FileBoardListViewItem)FocusedItem;
@@ -921,19 +910,19 @@ namespace ValsaTia.Windows.Forms
 				{
 					return null;
 				}
-				value = new ToolStripMenuItem("ファイルが見つかりません");
-				value.Enabled = false;
-				menuStrip.Items.Add(value);
+				menuItem = new ToolStripMenuItem("ファイルが見つかりません");
+				menuItem.Enabled = false;
+				menuStrip.Items.Add(menuItem);
 			}
 			else
 			{
-				value = new ToolStripMenuItem("エクスプローラに表示(&W)");
-				value.Click += OnShowInExploreMenuItemClicked;
-				menuStrip.Items.Add(value);
-				menuStrip.Items.Add(value);
-				value = new ToolStripMenuItem("名前の変更(&M)");
-				value.Click += OnRenameMenuItemClicked;
-				menuStrip.Items.Add(value);
+				menuItem = new ToolStripMenuItem("エクスプローラに表示(&W)");
+				menuItem.Click += OnShowInExploreMenuItemClicked;
+				menuStrip.Items.Add(menuItem);
+				menuStrip.Items.Add(menuItem);
+				menuItem = new ToolStripMenuItem("名前の変更(&M)");
+				menuItem.Click += OnRenameMenuItemClicked;
+				menuStrip.Items.Add(menuItem);
 			}
 			return menuStrip;
 		}
@@ -950,7 +939,7 @@ namespace ValsaTia.Windows.Forms
 		public void OnFormResizeBegin(object sender, EventArgs e)
 		{
 			IsResizing = true;
-			Size size = (m_previousSize = ((Form)sender).Size);
+			m_previousSize = ((Form)sender).Size;
 		}
 
 		public void OnFormResizeEnd(object sender, EventArgs e)
