@@ -114,8 +114,6 @@ namespace ValsaTia.Windows.Forms
             {
                 return;
             }
-            OperatingSystem OSVer = Environment.OSVersion;
-
             if (this.ShowPreview && !this.IsDirectory){
                 if (m_showSmallPreview){
                     smallBitmap = this.PreviewBitmapWithSize(this.ListView.SmallImageList.ImageSize);
@@ -150,19 +148,19 @@ namespace ValsaTia.Windows.Forms
 
                     Rectangle rect = new Rectangle();
 
-                    int lms = Math.Min(smallBitmap.Width, smallBitmap.Height);
-                    rect.X = (smallBitmap.Width - lms) / 2;
-                    rect.Y = (smallBitmap.Height - lms) / 2;
-                    rect.Size = new Size(lms, lms);
+                    int smallMarkSize = Math.Min(smallBitmap.Width, smallBitmap.Height);
+                    rect.X = (smallBitmap.Width - smallMarkSize) / 2;
+                    rect.Y = (smallBitmap.Height - smallMarkSize) / 2;
+                    rect.Size = new Size(smallMarkSize, smallMarkSize);
                     Graphics smallG = Graphics.FromImage(smallBitmap);
                     smallG.CompositingQuality = CompositingQuality.GammaCorrected;
                     smallG.DrawImage(m_lostBitmap, rect);
                     smallG.Dispose();
 
-                    int lml = Math.Min(largeBitmap.Width, largeBitmap.Height);
-                    rect.X = (largeBitmap.Width - lml) / 2;
-                    rect.Y = (largeBitmap.Height - lml) / 2;
-                    rect.Size = new Size(lml, lml);
+                    int largeMarkSize = Math.Min(largeBitmap.Width, largeBitmap.Height);
+                    rect.X = (largeBitmap.Width - largeMarkSize) / 2;
+                    rect.Y = (largeBitmap.Height - largeMarkSize) / 2;
+                    rect.Size = new Size(largeMarkSize, largeMarkSize);
                     Graphics largeG = Graphics.FromImage(largeBitmap);
                     largeG.CompositingQuality = CompositingQuality.GammaCorrected;
                     largeG.DrawImage(m_lostBitmap, rect);
@@ -456,25 +454,10 @@ namespace ValsaTia.Windows.Forms
                 position.Y = (int)((float)this.ListViewSize.Height * 
                     (this.RelativePosition.Y + 1.0) * 0.5);
 
-                if (position.X > 0)
-                    position.X = position.X;
-                else
-                    position.X = 0;
-
-                if (position.X < this.ListViewSize.Width)
-                    position.X = position.X;
-                else
-                    position.X = this.ListViewSize.Width;
-
-                if (position.Y > 0)
-                    position.Y = position.Y;
-                else
-                    position.Y = 0;
-
-                if (position.Y < this.ListViewSize.Height)
-                    position.Y = position.Y;
-                else
-                    position.Y = this.ListViewSize.Height;
+                position.X = (position.X > 0) ? position.X : 0;
+                position.X = (position.X < this.ListViewSize.Width) ? position.X : this.ListViewSize.Width;
+                position.Y = (position.Y > 0) ? position.Y : 0;
+                position.Y = (position.Y < this.ListViewSize.Height) ? position.Y : this.ListViewSize.Height;
 
                 position.X = position.X - this.IconSize.Width / 2;
                 position.Y = position.Y - this.IconSize.Height / 2;
@@ -500,25 +483,10 @@ namespace ValsaTia.Windows.Forms
             m_relativePosition.X = (float)((double)(position.X + this.IconSize.Width / 2) / (float)m_listViewSize.Width * 2 - 1);
             m_relativePosition.Y = (float)((double)(position.Y + this.IconSize.Height / 2) / (float)m_listViewSize.Height * 2 - 1);
 
-            if (m_relativePosition.X > -1.0f)
-                m_relativePosition.X = m_relativePosition.X;
-            else
-                m_relativePosition.X = -1.0f;
-
-            if (m_relativePosition.X < 1.0f)
-                m_relativePosition.X = m_relativePosition.X;
-            else
-                m_relativePosition.X = 1.0f;
-
-            if (m_relativePosition.Y > -1.0f)
-                m_relativePosition.Y = m_relativePosition.Y;
-            else
-                m_relativePosition.Y = -1.0f;
-
-            if (m_relativePosition.Y < 1.0f)
-                m_relativePosition.Y = m_relativePosition.Y;
-            else
-                m_relativePosition.Y = 1.0f;
+            m_relativePosition.X = (m_relativePosition.X > -1.0f) ? m_relativePosition.X : -1.0f;
+            m_relativePosition.X = (m_relativePosition.X < 1.0f) ? m_relativePosition.X : 1.0f;
+            m_relativePosition.Y = (m_relativePosition.Y > -1.0f) ? m_relativePosition.Y : -1.0f;
+            m_relativePosition.Y = (m_relativePosition.Y < 1.0f) ? m_relativePosition.Y : 1.0f;
         }
 
         protected void Redraw()
@@ -675,8 +643,7 @@ namespace ValsaTia.Windows.Forms
             Bitmap newBitmapNot = new Bitmap(2, 2);
             Graphics gg = Graphics.FromImage(newBitmapNot);
             gg.DrawImage(newBitmap, new Rectangle() { Width = 2, Height = 2 }, new Rectangle() { Width = newBitmap.Width, Height = newBitmap.Height }, GraphicsUnit.Pixel);
-            Color pix = new Color();
-            pix = newBitmapNot.GetPixel(0, 0);
+            Color pix = newBitmapNot.GetPixel(0, 0);
             int ret = (pix.A + pix.R + pix.G + pix.B);
             pix = newBitmapNot.GetPixel(1, 0);
             ret += (pix.A + pix.R + pix.G + pix.B);
@@ -745,12 +712,9 @@ namespace ValsaTia.Windows.Forms
         {
             base.Serialize(info, context);
 
-            Size iconSize = this.IconSize;
-            info.AddValue("IconSize", iconSize);
-            Size listViewSize = this.ListViewSize;
-            info.AddValue("ListViewSize", listViewSize);
-            PointF relativePosition = this.RelativePosition;
-            info.AddValue("RelativePosition", relativePosition);
+            info.AddValue("IconSize", this.IconSize);
+            info.AddValue("ListViewSize", this.ListViewSize);
+            info.AddValue("RelativePosition", this.RelativePosition);
             
             info.AddValue("ID", this.ID);
             info.AddValue("Path", this.Path);
@@ -826,25 +790,10 @@ namespace ValsaTia.Windows.Forms
                 position.Y = (int)((float)this.ListViewSize.Height * 
                     (this.RelativePosition.Y + 1.0) * 0.5);
 
-                if (position.X > 0)
-                    position.X = position.X;
-                else
-                    position.X = 0;
-
-                if (position.X < this.ListViewSize.Width)
-                    position.X = position.X;
-                else
-                    position.X = this.ListViewSize.Width;
-
-                if (position.Y > 0)
-                    position.Y = position.Y;
-                else
-                    position.Y = 0;
-
-                if (position.Y < this.ListViewSize.Height)
-                    position.Y = position.Y;
-                else
-                    position.Y = this.ListViewSize.Height;
+                position.X = (position.X > 0) ? position.X : 0;
+                position.X = (position.X < this.ListViewSize.Width) ? position.X : this.ListViewSize.Width;
+                position.Y = (position.Y > 0) ? position.Y : 0;
+                position.Y = (position.Y < this.ListViewSize.Height) ? position.Y : this.ListViewSize.Height;
 
                 position.X = position.X - this.IconSize.Width / 2;
                 position.Y = position.Y - this.IconSize.Height / 2;
@@ -861,25 +810,10 @@ namespace ValsaTia.Windows.Forms
                     newRelativePosition.X = (float)((double)(value.X + this.IconSize.Width / 2) / (float)m_listViewSize.Width * 2 - 1);
                     newRelativePosition.Y = (float)((double)(value.Y + this.IconSize.Height / 2) / (float)m_listViewSize.Height * 2 - 1);
 
-                    if (newRelativePosition.X > -1.0f)
-                        newRelativePosition.X = newRelativePosition.X;
-                    else
-                        newRelativePosition.X = -1.0f;
-
-                    if (newRelativePosition.X < 1.0f)
-                        newRelativePosition.X = newRelativePosition.X;
-                    else
-                        newRelativePosition.X = 1.0f;
-
-                    if (newRelativePosition.Y > -1.0f)
-                        newRelativePosition.Y = newRelativePosition.Y;
-                    else
-                        newRelativePosition.Y = -1.0f;
-
-                    if (newRelativePosition.Y < 1.0f)
-                        newRelativePosition.Y = newRelativePosition.Y;
-                    else
-                        newRelativePosition.Y = 1.0f;
+                    newRelativePosition.X = (newRelativePosition.X > -1.0f) ? newRelativePosition.X : -1.0f;
+                    newRelativePosition.X = (newRelativePosition.X < 1.0f) ? newRelativePosition.X : 1.0f;
+                    newRelativePosition.Y = (newRelativePosition.Y > -1.0f) ? newRelativePosition.Y : -1.0f;
+                    newRelativePosition.Y = (newRelativePosition.Y < 1.0f) ? newRelativePosition.Y : 1.0f;
 
                     m_relativePosition = newRelativePosition;
                 }
@@ -1176,13 +1110,13 @@ namespace ValsaTia.Windows.Forms
         }
         protected delegate void BeginEditDelegate();
 
-        protected void raise_TextChangedInternally(object value0, TextChangedEventArgs value1)
+        protected void raise_TextChangedInternally(object sender, TextChangedEventArgs e)
         {
 
             TextChangedEventHandler handler = m_textChangedInternally;
             if (handler != null)
             {
-                handler(value0, value1);
+                handler(sender, e);
             }
         }
         #endregion
