@@ -106,16 +106,11 @@ internal class Module1
 
 	internal static int RoundUp(float value)
 	{
-		int num = (int)(double)value;
-		int result;
-		if ((double)value > (double)(float)num)
+		int whole = (int)value;
+		if (value > whole)
 		{
-			result = num + 1;
+			return whole + 1;
 		}
-		else
-		{
-			result = num;
-		}
-		return result;
+		return whole;
 	}
 }

@@ -13,8 +13,7 @@ namespace ValsaTia.FileBoard
 		{
 			get
 			{
-				int count = m_stackUndo.Count;
-				return count > 0;
+				return m_stackUndo.Count > 0;
 			}
 		}
 
@@ -22,8 +21,7 @@ namespace ValsaTia.FileBoard
 		{
 			get
 			{
-				int count = m_stackRedo.Count;
-				return count > 0;
+				return m_stackRedo.Count > 0;
 			}
 		}
 

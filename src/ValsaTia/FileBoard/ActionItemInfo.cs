@@ -25,8 +25,7 @@ namespace ValsaTia.FileBoard
 			m_filePath = null;
 			m_oldFileName = oldName;
 			m_fileID = ID;
-			Point point = new Point(0, 0);
-			m_filePosition = point;
+			m_filePosition = new Point(0, 0);
 		}
 
 		public ActionItemInfo(uint ID)
@@ -34,8 +33,7 @@ namespace ValsaTia.FileBoard
 			m_filePath = null;
 			m_oldFileName = null;
 			m_fileID = ID;
-			Point point = new Point(0, 0);
-			m_filePosition = point;
+			m_filePosition = new Point(0, 0);
 		}
 
 		public ActionItemInfo(string filePath, uint ID, Point oldPos)

@@ -23,9 +23,8 @@ namespace ValsaTia.Windows.Forms
 
         public virtual int Compare(object x, object y)
         {
-            string strB;
             string strA = (x as ListViewItem).SubItems[this.m_col].Text;
-            strB = (y as ListViewItem).SubItems[this.m_col].Text;
+            string strB = (y as ListViewItem).SubItems[this.m_col].Text;
             switch (this.m_col)
             {
                 case 0:
@@ -50,15 +49,13 @@ namespace ValsaTia.Windows.Forms
                     }
                     if (!string.IsNullOrEmpty(strB))
                     {
-                        decimal d = 0M;
-                        decimal num2 = 0M;
-                        d = Convert.ToUInt64(strA.Substring(0, strA.Length - 3));
-                        num2 = Convert.ToUInt64(strB.Substring(0, strB.Length - 3));
+                        decimal sizeA = Convert.ToUInt64(strA.Substring(0, strA.Length - 3));
+                        decimal sizeB = Convert.ToUInt64(strB.Substring(0, strB.Length - 3));
                         if (this.m_SortOrder == SortOrder.Ascending)
                         {
-                            return Decimal.Compare(d, num2);
+                            return Decimal.Compare(sizeA, sizeB);
                         }
-                        return Decimal.Compare(num2, d);
+                        return Decimal.Compare(sizeB, sizeA);
                     }
                     return this.m_SortOrder == SortOrder.Ascending ? 1 : -1;
 
@@ -69,27 +66,27 @@ namespace ValsaTia.Windows.Forms
                 case 5:
                 case 6:
                 {
-                    DateTime t = new DateTime();
-                    DateTime time2 = new DateTime();
+                    DateTime timeA = new DateTime();
+                    DateTime timeB = new DateTime();
                     try
                     {
-                        t = DateTime.Parse(strA);
+                        timeA = DateTime.Parse(strA);
                     }
                     catch (Exception)
                     {
                     }
                     try
                     {
-                        time2 = DateTime.Parse(strB);
+                        timeB = DateTime.Parse(strB);
                     }
                     catch (Exception)
                     {
                     }
                     if (this.m_SortOrder == SortOrder.Ascending)
                     {
-                        return DateTime.Compare(t, time2);
+                        return DateTime.Compare(timeA, timeB);
                     }
-                    return DateTime.Compare(time2, t);
+                    return DateTime.Compare(timeB, timeA);
                 }
                 case 4:
                     break;
