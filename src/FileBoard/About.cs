@@ -17,18 +17,18 @@ namespace FileBoard
         // Methods
         public About()
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 this.InitializeComponent();
                 this.Text = "FileBoardについて";
                 this.m_labelProductName.Text = "FileBoard";
                 this.m_labelVersion.Text = "バージョン " + Assembly.GetExecutingAssembly().GetName().Version;
-                flag = true;
+                succeeded = true;
             }
             finally
             {
-                if (!flag)
+                if (!succeeded)
                 {
                     base.Dispose(true);
                 }

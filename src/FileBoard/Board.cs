@@ -305,8 +305,7 @@ public partial class Board : Form, ISerializable {
         }
 
         if (IsOpening) {
-            DateTime now = DateTime.Now;
-            LastAccessDateTime = now;
+            LastAccessDateTime = DateTime.Now;
         }
 
         FileStream fs = new FileStream(Path.Combine(DocumentSaveDirectory, "board.data"), FileMode.OpenOrCreate);
@@ -457,28 +456,28 @@ public partial class Board : Form, ISerializable {
 
     public event ListViewBackColorEventHandler ListViewBackColorChanged;
 
-    protected void raise_ListViewBackColorChanged(object value0, ListViewBackColorEventArgs value1) {
+    protected void raise_ListViewBackColorChanged(object sender, ListViewBackColorEventArgs e) {
         ListViewBackColorEventHandler handler = this.ListViewBackColorChanged;
         if (handler != null) {
-            handler.Invoke(value0, value1);
+            handler.Invoke(sender, e);
         }
     }
 
     public event ListViewBackgroundImageEventHandler ListViewBackgroundImageChanged;
 
-    protected void raise_ListViewBackgroundImageChanged(object value0, ListViewBackgroundImageEventArgs value1) {
+    protected void raise_ListViewBackgroundImageChanged(object sender, ListViewBackgroundImageEventArgs e) {
         ListViewBackgroundImageEventHandler handler = this.ListViewBackgroundImageChanged;
         if (handler != null) {
-            handler.Invoke(value0, value1);
+            handler.Invoke(sender, e);
         }
     }
 
     public event NumberOfItemsChangedEventHandler NumberOfItemsChanged;
 
-    protected void raise_NumberOfItemsChanged(object value0, NumberOfItemsChangedEventArgs value1) {
+    protected void raise_NumberOfItemsChanged(object sender, NumberOfItemsChangedEventArgs e) {
         NumberOfItemsChangedEventHandler handler = this.NumberOfItemsChanged;
         if (handler != null) {
-            handler.Invoke(value0, value1);
+            handler.Invoke(sender, e);
         }
     }
 
@@ -652,7 +651,7 @@ public partial class Board : Form, ISerializable {
             return;
         }
 
-        int imageIndex = (int) m_fileBoardListView.Items[(int) index].ImageIndex;
+        int imageIndex = m_fileBoardListView.Items[(int) index].ImageIndex;
         foreach (ListViewItem item in m_fileBoardListView.Items) {
             if (item.ImageIndex > imageIndex) {
                 --item.ImageIndex;
@@ -759,13 +758,13 @@ public partial class Board : Form, ISerializable {
 
                 rect = new Rectangle();
                 if (m_fileBoardListView.PlainBackgroundImage.Width > m_fileBoardListView.PlainBackgroundImage.Height) {
-                    magnification = (float) ((float) m_fileBoardListView.PlainBackgroundImage.Height / (float) m_fileBoardListView.PlainBackgroundImage.Width);
+                    magnification = (float) m_fileBoardListView.PlainBackgroundImage.Height / (float) m_fileBoardListView.PlainBackgroundImage.Width;
                     rect.X = 0;
                     rect.Y = (int) (((double) iconSize.Height - (double) iconSize.Height * magnification) * 0.5);
                     rect.Width = iconSize.Width;
                     rect.Height = (int) ((double) iconSize.Height * magnification);
                 } else {
-                    magnification = (float) ((float) m_fileBoardListView.PlainBackgroundImage.Width / (float) m_fileBoardListView.PlainBackgroundImage.Height);
+                    magnification = (float) m_fileBoardListView.PlainBackgroundImage.Width / (float) m_fileBoardListView.PlainBackgroundImage.Height;
                     rect.X = (int) (((double) iconSize.Width - (double) iconSize.Width * magnification) * 0.5);
                     rect.Y = 0;
                     rect.Width = (int) ((double) iconSize.Width * magnification);
@@ -835,9 +834,8 @@ public partial class Board : Form, ISerializable {
             this.coverButton.Bounds = this.m_fileBoardListView.Bounds;
             this.coverButton.BackColor = this.m_fileBoardListView.BackColor;
             this.coverButton.BackgroundImage = image;
-            Panel listViewPanel = panel;
-            if (this.coverButton.Parent != listViewPanel) {
-                listViewPanel.Controls.Add(this.coverButton);
+            if (this.coverButton.Parent != panel) {
+                panel.Controls.Add(this.coverButton);
                 panel.Controls.SetChildIndex(this.coverButton, 0);
             }
             this.coverButton.Visible = true;
@@ -886,9 +884,7 @@ public partial class Board : Form, ISerializable {
     }
     private void OnFileBoardListViewSizeChanged(Object sender, EventArgs e) {
         // RightBottomSetterButtonの位置を調整
-        Point rbsbButtonLocation = new Point();
-        rbsbButtonLocation = new Point(this.m_fileBoardListView.Right - 1, this.m_fileBoardListView.Bottom - 1);
-        this.rightBottomSetterButton.Location = rbsbButtonLocation;
+        this.rightBottomSetterButton.Location = new Point(this.m_fileBoardListView.Right - 1, this.m_fileBoardListView.Bottom - 1);
     }
     private void OnFileBoardListViewSelectedIndexChanged(Object sender, EventArgs e) {
         UpdateCountLabel();

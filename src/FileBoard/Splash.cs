@@ -12,15 +12,15 @@ namespace FileBoard
         // Methods
         public Splash()
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 this.InitializeComponent();
-                flag = true;
+                succeeded = true;
             }
             finally
             {
-                if (!flag)
+                if (!succeeded)
                 {
                     base.Dispose(true);
                 }
