@@ -81,20 +81,12 @@ namespace FileBoard
 
         protected BoardInfoCollection(SerializationInfo info, StreamingContext context)
         {
-            if (this.m_boardList is IDisposable)
-            {
-                ((IDisposable) this.m_boardList).Dispose();
-            }
             this.m_boardList = new ArrayList();
             this.Items = (ArrayList) info.GetValue("BoardList", typeof(ArrayList));
         }
 
         public BoardInfoCollection()
         {
-            if (this.m_boardList is IDisposable)
-            {
-                ((IDisposable) this.m_boardList).Dispose();
-            }
             this.m_boardList = new ArrayList();
         }
 
