@@ -1,4 +1,3 @@
-using Microsoft.VisualC;
 using Microsoft.Win32;
 using System;
 using System.Data;
@@ -73,9 +72,9 @@ namespace FileBoard
             this.m_expirationUnit = LibrarySettings.ExpirationUnit.NONE;
             this.m_expirationNum = 0;
             this.m_showMessageAutoDel = true;
-            this.m_libraryHeight = 0x1e1;
+            this.m_libraryHeight = 481;
             this.m_libraryWidth = 510 - 128;
-            this.m_libraryLocation = new Point(0x19, 100);
+            this.m_libraryLocation = new Point(25, 100);
             this.m_libColWidthName = 140;
             this.m_libColWidthLastAccessed = 120;
             this.m_libColWidthNumFiles = 110;
