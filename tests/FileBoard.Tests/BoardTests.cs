@@ -452,6 +452,43 @@ public class BoardTests
     }
 
     [Fact]
+    public void APictureMagnifiedPastTheBoardOneWayAndShortOfItTheOtherScrollsAndTheBoardStaysIdle()
+    {
+        Board board = NewBoard();
+        FileBoardListView view = Ui.View(board);
+        string picture = Path.Combine(Path.GetDirectoryName(Ui.TempFile("x")), "tall.png");
+        using (Bitmap bitmap = new Bitmap(300, 600))
+            bitmap.Save(picture, ImageFormat.Png);
+        int resizes = 0;
+        view.Resize += delegate
+        {
+            // 終わらない再配置は、ウィンドウ内に収めるに切り替えて止める
+            if (++resizes == 100)
+                Ui.Click(board, "fitToolStripMenuItem_Click");
+        };
+
+        Ui.Answering((form, text) =>
+        {
+            Ui.Field<RadioButton>(form, "m_radioBtnChange").Checked = true;
+            Ui.Field<TextBox>(form, "m_textBoxImgFileName").Text = picture;
+            Ui.Field<RadioButton>(form, "m_radioBtnSetMagnification").Checked = true;
+            Ui.Field<TrackBar>(form, "m_trackBarImgMagnification").Value = 55;
+            Ui.Field<CheckBox>(form, "m_checkBoxHideBlank").Checked = false;
+            Ui.Field<RadioButton>(form, "m_rBtnLargeIcon").Checked = true;
+            Ui.Click(form, "btnOk_Click");
+            return DialogResult.OK;
+        }, () => Ui.Click(board, "showViewOptionsToolStripMenuItem_Click"));
+        DateTime until = DateTime.Now.AddSeconds(1);
+        Ui.WaitFor(() => DateTime.Now > until);
+
+        Assert.InRange(resizes, 0, 10);
+        Assert.Equal(BackgroundImageScaling.SetMagnificationScaling, board.ListViewBackgroundImageScaling);
+        Assert.Equal(900, view.Height);
+        Assert.True(((Panel)view.Parent).VerticalScroll.Visible);
+        board.Close();
+    }
+
+    [Fact]
     public void TheDetailsColumnsShowSizeTypeDatesAndLocationAndSortBySize()
     {
         Board board = NewBoard();

@@ -452,8 +452,6 @@ namespace ValsaTia.Windows.Forms
 			IsResizing = true;
 			Anchor = AnchorStyles.Top | AnchorStyles.Left;
 			base.Bounds = rect;
-			IsResizing = false;
-			Anchor = anchor;
 			if (parent.GetType() == typeof(Panel))
 			{
 				if (fillHeight || fillWidth)
@@ -462,6 +460,8 @@ namespace ValsaTia.Windows.Forms
 					((Panel)parent).AutoScroll = true;
 				}
 			}
+			IsResizing = false;
+			Anchor = anchor;
 			foreach (object current in Items)
 			{
 				if (current != null)
